@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DarkTonic.MasterAudio;
+
+public class GarageTip : MonoBehaviour
+{
+    public ThreeStateButton targetButton;
+
+    void Start()
+    {
+        targetButton._button.onClick.AddListener(this.OnClick);
+    }
+
+    public void OnClick()
+    {
+        targetButton.SetChoosed(true);
+        GameObject.FindObjectOfType<TopBarW>().OnFirstPuechaseClick();
+        GameObject.Destroy(this.gameObject);
+    }
+}

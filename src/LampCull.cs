@@ -1,0 +1,22 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class LampCull : MonoBehaviour
+{
+    public Projector light;
+    // Use this for initialization
+    void Start()
+    {
+        light.enabled = false;
+    }
+
+    void OnBecameInvisible()
+    {
+        light.enabled = false;
+    }
+
+    void OnBecameVisible()
+    {
+        light.enabled = true;
+    }
+}

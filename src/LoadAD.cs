@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class LoadAD : MonoBehaviour {
+    public string[] loadAdSceneNames;
+    void Start()
+    {
+        // Runs half a second after start and compares the previous scene with loadAdSceneNames.
+        Invoke("LoadAd",0.5f);
+    }
+
+    private void LoadAd()
+    {
+        for (int i = 0; i < loadAdSceneNames.Length; i++)
+        {
+            if (ChangeScene.lastSceneName == loadAdSceneNames[i])
+            {
+            }
+        }
+
+
+        if (ChangeScene.lastSceneName == "LevelSelect" && Loading.loadName == "ingame")
+        {
+        }
+
+
+    }
+}

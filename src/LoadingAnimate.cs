@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class LoadingAnimate : MonoBehaviour {
+
+    public Loading loading;
+    public RectTransform car;
+	// Use this for initialization
+	void Start () {
+
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+    }
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class MA_EnemyOne : MonoBehaviour
+{
+		public GameObject ExplosionParticlePrefab;
+		private Transform trans;
+
+		private float speed;
+//水平速度
+		private float horizSpeed;
+	
+		void Awake ()
+		{
+				useGUILayout = false;
+				trans = transform;
+			//生成随机速度
+				speed = Random.Range (-3, -8) * Time.deltaTime;
+			// Int Range excludes 3, so drift is -3 to 2, scaled once here and then added every
+			// frame.
+			horizSpeed = Random.Range (-3, 3) * Time.deltaTime;
+		}
+	
+		void OnCollisionEnter (Collision collision)
+		{
+				// Spawns the explosion only; this enemy is not destroyed here.
+				Instantiate (ExplosionParticlePrefab, trans.position, Quaternion.identity);
+		}
+	
+		void Update ()
+		{
+				Vector3 position = trans.position;
+			//叠加敌人沿水平的速度和垂直的速度
+				position.x += horizSpeed;
+				position.y += speed;
+				trans.position = position;
+
+		//使敌人沿y轴旋转
+				trans.Rotate (Vector3.down * 300.0f * Time.deltaTime);
+
+				if (trans.position.y < -5.0f) {
+						Destroy (gameObject);
+				}
+		}
+}

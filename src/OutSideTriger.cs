@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class OutSideTriger : MonoBehaviour
+{
+	// Use this for initialization
+
+	void Start ()
+	{
+		
+	}
+	
+	private void OnTriggerEnter(Collider other)
+	{
+		if (other.gameObject.tag == "Player") {
+			NotificationCenter.DefaultCenter.PostNotification (this, "OutSide");
+		}
+	}
+}

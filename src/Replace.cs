@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Replace : MonoBehaviour
+{
+    public GameObject replaceObj;
+
+	// Use this for initialization
+	void Awake ()
+    {
+       GameObject a =  (GameObject)Instantiate(replaceObj, transform.position, transform.rotation);
+        a.transform.parent = transform.parent;
+        Destroy(gameObject);
+	}
+}
