@@ -13,7 +13,7 @@ public class UnlockAnimate : MonoBehaviour
 		// size. The list needs at least two entries.
 		s1 = list[0].transform.localScale;
 		s2 = list[1].transform.localScale;
-		if(list.Length == 3)
+		if(list.Length >= 3)
 		{
 			s3 = list[2].transform.localScale;
 		}
@@ -49,12 +49,12 @@ public class UnlockAnimate : MonoBehaviour
 	}
 	void Play3()
 	{
-		list[2].transform.localScale = s2 * 0.5f;
-		list[2].DOScale(s2,0.5f).SetEase(Ease.OutElastic);
+		list[2].transform.localScale = s3 * 0.5f;
+		list[2].DOScale(s3,0.5f).SetEase(Ease.OutElastic);
 	}
     void Play4()
     {
-        list[3].transform.localScale = s2 * 0.5f;
-        list[3].DOScale(s2, 0.5f).SetEase(Ease.OutElastic);
+        list[3].transform.localScale = s4 * 0.5f;
+        list[3].DOScale(s4, 0.5f).SetEase(Ease.OutElastic);
     }
 }

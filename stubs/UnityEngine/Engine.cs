@@ -70,6 +70,9 @@ namespace UnityEngine
             else Input.held.Remove(key);
         }
 
+        /// <summary>Holds an input axis ("Vertical", "Horizontal", ...) at a value.</summary>
+        public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }
+
         /// <summary>The objects a scene holds; they are built whenever that scene is loaded.</summary>
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
