@@ -70,6 +70,9 @@ namespace UnityEngine
             else Input.held.Remove(key);
         }
 
+        /// <summary>Puts the mouse pointer at a screen position.</summary>
+        public static void SetMouse(Vector3 position) { Input.mousePosition = position; }
+
         /// <summary>Holds an input axis ("Vertical", "Horizontal", ...) at a value.</summary>
         public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }
 
@@ -224,6 +227,7 @@ namespace UnityEngine
 
         internal static Component AddComponent(GameObject go, Type type)
         {
+            if (typeof(Transform).IsAssignableFrom(type)) return ReplaceTransform(go, type);
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type t in req.types)
                     if (go.GetComponent(t) == null) AddComponent(go, t);
@@ -232,6 +236,28 @@ namespace UnityEngine
             go.components.Add(c);
             if (c is MonoBehaviour mb && go.activeInHierarchy && !go.isAsset) Wake(mb);
             return c;
+        }
+
+        /// <summary>A RectTransform takes the place of the plain Transform, keeping its pose and family.</summary>
+        static Transform ReplaceTransform(GameObject go, Type type)
+        {
+            Transform old = go.transform;
+            if (type.IsInstanceOfType(old)) return old;
+            Transform t = (Transform)Activator.CreateInstance(type, true);
+            t.go = go;
+            t.localPosition = old.localPosition;
+            t.localRotation = old.localRotation;
+            t.localScale = old.localScale;
+            t.parentField = old.parentField;
+            if (t.parentField != null) t.parentField.children[t.parentField.children.IndexOf(old)] = t;
+            foreach (Transform child in old.children)
+            {
+                child.parentField = t;
+                t.children.Add(child);
+            }
+            old.destroyed = true;
+            go.components[0] = t;
+            return t;
         }
 
         static void Wake(MonoBehaviour mb)
@@ -526,6 +552,7 @@ namespace UnityEngine
         {
             GameObject clone = new GameObject(source.name) { tag = source.tag, layer = source.layer, isStatic = source.isStatic, hideFlags = source.hideFlags };
             clone.activeField = source.activeSelf;
+            ReplaceTransform(clone, source.transform.GetType());
             map[source] = clone;
             map[source.transform] = clone.transform;
             for (int i = 1; i < source.components.Count; i++)

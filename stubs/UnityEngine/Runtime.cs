@@ -1,5 +1,5 @@
-// Stand-in for the engine's Time, Input, Application, PlayerPrefs (in memory), Resources (registered
-// prefabs, then the files under src/Resources), TextAsset and Debug (kept in Engine.Logs).
+// Stand-in for the engine's Time, Input, Screen, Application, PlayerPrefs (in memory), Resources
+// (registered prefabs, then the files under src/Resources), TextAsset and Debug (kept in Engine.Logs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,7 +24,7 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get { return (float)unscaledField; } }
     }
 
-    public enum KeyCode { None = 0, Return = 13, Escape = 27, C = 99, V = 118 }
+    public enum KeyCode { None = 0, Return = 13, Escape = 27, C = 99, V = 118, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325 }
 
     public static class Input
     {
@@ -35,6 +35,9 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
+        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+        public static Vector3 mousePosition { get; internal set; }
 
         internal static void BeginFrame()
         {
@@ -53,7 +56,30 @@ namespace UnityEngine
             down.Clear();
             up.Clear();
             axes.Clear();
+            mousePosition = Vector3.zero;
         }
+    }
+
+    public struct Resolution
+    {
+        public int width;
+        public int height;
+        public int refreshRate;
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
+    /// <summary>A phone's screen in landscape; it shows nothing.</summary>
+    public static class Screen
+    {
+        public static int width { get { return 1280; } }
+        public static int height { get { return 720; } }
+        public static int sleepTimeout = SleepTimeout.SystemSetting;
+        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
     }
 
     public static class Application
@@ -118,5 +144,6 @@ namespace UnityEngine
         public static void LogWarning(object message) { Engine.AddLog(LogType.Warning, message); }
         public static void LogError(object message) { Engine.AddLog(LogType.Error, message); }
         public static void LogException(Exception exception) { Engine.AddLog(LogType.Exception, exception); }
+        public static void DrawLine(Vector3 start, Vector3 end) { }
     }
 }
