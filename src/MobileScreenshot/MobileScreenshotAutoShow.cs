@@ -63,7 +63,9 @@ namespace MobileScreenshot
 		}
 		// Update is called once per frame
 		void Update () {
-			TimeManager.scale = 0;
+			if (setTimeScale) {
+				TimeManager.scale = 0;
+			}
 			if (autoHide) {
 				if (intervalLeft > 0) {
 					intervalLeft -= Time.unscaledDeltaTime;

@@ -200,14 +200,14 @@ namespace MobileScreenshot
         public int CaculatePageIndex(float position)
         {
             int index = (int)(position / pageDistance);
-            if (index > 0)
+            if (position > 0)
             {
                 if (index * pageDistance + pageDistance / 2 < position)
                 {
                     index++;
                 }
             }
-            else if (index < 0)
+            else if (position < 0)
             {
                 if (index * pageDistance - pageDistance / 2 > position)
                 {

@@ -111,7 +111,7 @@ namespace UnityEngine
         /// <summary>A library's state to clear on Reset.</summary>
         public static void AddResetter(Action reset) { resetters.Add(reset); }
 
-        /// <summary>Drops every object without callbacks and clears time, input, saved prefs, logs and registrations.</summary>
+        /// <summary>Drops every object without callbacks and clears time, input, saved prefs and files, logs and registrations.</summary>
         public static void Reset()
         {
             foreach (GameObject go in objects) Forget(go);
@@ -136,6 +136,8 @@ namespace UnityEngine
             Logs.Clear();
             Errors.Clear();
             Application.loadedLevelName = "";
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "persistentDataPath-" + Environment.ProcessId);
+            if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
             Random.InitState(0);
             foreach (Action reset in resetters) reset();
         }

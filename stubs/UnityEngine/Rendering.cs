@@ -1,6 +1,9 @@
-// Stand-in for the engine's materials, renderers, lights and gizmos: plain state that nothing draws.
-// Materials keep the values set on them.
+// Stand-in for the engine's materials, renderers, lights, cameras and gizmos: plain state that nothing draws.
+// Materials keep the values set on them; a Texture2D keeps its pixels, encoded and decoded with ImageSharp.
 using System.Collections.Generic;
+using System.IO;
+using ImageSharpImage = SixLabors.ImageSharp.Image;
+using Rgba32 = SixLabors.ImageSharp.PixelFormats.Rgba32;
 
 namespace UnityEngine
 {
@@ -87,6 +90,8 @@ namespace UnityEngine
         public Texture2D texture;
         public Rect rect;
         public Vector2 pivot;
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, pivot = pivot }; }
     }
 
     public class Texture : Object
@@ -95,10 +100,99 @@ namespace UnityEngine
         public virtual int height { get; set; }
     }
 
-    public class Texture2D : Texture { }
+    public enum TextureFormat { RGB24 }
+
+    /// <summary>Pixels row by row from the bottom left, as the engine keeps them; image files run from the top.</summary>
+    public class Texture2D : Texture
+    {
+        Color[] pixels = new Color[0];
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { Resize(width, height); }
+
+        void Resize(int w, int h)
+        {
+            width = w;
+            height = h;
+            pixels = new Color[w * h];
+        }
+
+        public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
+
+        public void SetPixel(int x, int y, Color color)
+        {
+            if (x >= 0 && x < width && y >= 0 && y < height) pixels[y * width + x] = color;
+        }
+
+        /// <summary>The colour at (u, v) from 0 to 1, blended from the four nearest pixels.</summary>
+        public Color GetPixelBilinear(float u, float v)
+        {
+            float x = u * width - 0.5f, y = v * height - 0.5f;
+            int x0 = Mathf.FloorToInt(x), y0 = Mathf.FloorToInt(y);
+            Color bottom = Color.Lerp(GetPixel(x0, y0), GetPixel(x0 + 1, y0), x - x0);
+            Color top = Color.Lerp(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), x - x0);
+            return Color.Lerp(bottom, top, y - y0);
+        }
+
+        /// <summary>Reads the active render texture, else the screen, into the texture; both show nothing here.</summary>
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            int w = RenderTexture.active != null ? RenderTexture.active.width : Screen.width;
+            int h = RenderTexture.active != null ? RenderTexture.active.height : Screen.height;
+            for (int y = (int)source.y; y < (int)source.yMax && y < h; y++)
+                for (int x = (int)source.x; x < (int)source.xMax && x < w; x++)
+                    SetPixel(destX + x - (int)source.x, destY + y - (int)source.y, Color.black);
+        }
+
+        public void Apply() { }
+
+        public void Compress(bool highQuality) { }
+
+        public byte[] EncodeToPNG() { return Encode(new SixLabors.ImageSharp.Formats.Png.PngEncoder()); }
+
+        public byte[] EncodeToJPG(int quality) { return Encode(new SixLabors.ImageSharp.Formats.Jpeg.JpegEncoder { Quality = quality }); }
+
+        byte[] Encode(SixLabors.ImageSharp.Formats.IImageEncoder encoder)
+        {
+            using (SixLabors.ImageSharp.Image<Rgba32> image = new SixLabors.ImageSharp.Image<Rgba32>(width, height))
+            {
+                for (int y = 0; y < height; y++)
+                    for (int x = 0; x < width; x++)
+                    {
+                        Color c = GetPixel(x, height - 1 - y);
+                        image[x, y] = new Rgba32(c.r, c.g, c.b, c.a);
+                    }
+                MemoryStream stream = new MemoryStream();
+                image.Save(stream, encoder);
+                return stream.ToArray();
+            }
+        }
+
+        /// <summary>Takes the size and pixels of a PNG or JPG file; false if the data is no image.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            try
+            {
+                using (SixLabors.ImageSharp.Image<Rgba32> image = ImageSharpImage.Load<Rgba32>(data))
+                {
+                    Resize(image.Width, image.Height);
+                    for (int y = 0; y < height; y++)
+                        for (int x = 0; x < width; x++)
+                        {
+                            Rgba32 p = image[x, height - 1 - y];
+                            pixels[y * width + x] = new Color(p.R / 255f, p.G / 255f, p.B / 255f, p.A / 255f);
+                        }
+                }
+                return true;
+            }
+            catch (SixLabors.ImageSharp.UnknownImageFormatException) { return false; }
+        }
+    }
 
     public class RenderTexture : Texture
     {
+        /// <summary>What ReadPixels reads instead of the screen.</summary>
+        public static RenderTexture active;
+
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;
@@ -125,8 +219,12 @@ namespace UnityEngine
     {
         public float fieldOfView = 60f;
         public float farClipPlane = 1000f;
+        public RenderTexture targetTexture;
 
         public static Camera main { get { return FindObjectOfType<Camera>(); } }
+
+        /// <summary>Draws nothing: the target texture stays as it is.</summary>
+        public void Render() { }
     }
 
     public class Projector : Behaviour { }

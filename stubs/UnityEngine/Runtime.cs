@@ -1,4 +1,4 @@
-// Stand-in for the engine's Time, Input, Screen, Application, PlayerPrefs (in memory), Resources
+// Stand-in for the engine's Time, Input, Screen, Application (its data folder on this machine), PlayerPrefs (in memory), Resources
 // (registered prefabs, then the files under src/Resources), TextAsset and Debug (kept in Engine.Logs).
 using System;
 using System.Collections.Generic;
@@ -82,10 +82,19 @@ namespace UnityEngine
         public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
     }
 
+    public enum RuntimePlatform { LinuxPlayer, Android }
+
     public static class Application
     {
         public static string loadedLevelName { get; internal set; } = "";
         public static bool isPlaying { get { return true; } }
+        public static string productName { get { return "Game"; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+
+        /// <summary>The game's folder for saved files on this machine; Engine.Reset points it at a fresh temporary folder.</summary>
+        public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), productName);
+
+        public static void Quit() { Debug.Log("Application.Quit"); }
 
         /// <summary>Loads the scene at the end of the frame, as the engine does.</summary>
         public static void LoadLevel(string name) { Engine.pendingScene = name; }
