@@ -87,11 +87,12 @@ public class ImageNumberFont : MonoBehaviour
         {
             // Hides leading zeros but never the last character, so "007" shows as 7 and "0" still
             // shows.
+            int offset = fillinfoFromRight ? elementImages.Length - elementImageTargetSprites.Count : 0;
             for (int i = 0; i < _text.Length; i++)
             {
                 if (_text[i] == '0' && i != _text.Length - 1)
                 {
-                    elements[i].SetActive(false);
+                    elements[i + offset].SetActive(false);
 
                 }
                 else

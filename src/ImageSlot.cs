@@ -86,9 +86,9 @@ public class ImageSlot : MonoBehaviour
             targetImage.fillAmount = targetSlot / maxSlot;
         }
 
-        if (currentPoleImage != null)
+        if (targetPoleImage != null)
         {
-            currentPoleImage.rectTransform.localPosition = Vector3.Lerp(targetPoleStartLocalPosition, targetPoleEndLocalPosition, targetSlot / maxSlot);
+            targetPoleImage.rectTransform.localPosition = Vector3.Lerp(targetPoleStartLocalPosition, targetPoleEndLocalPosition, targetSlot / maxSlot);
         }
     }
 

@@ -158,5 +158,6 @@ namespace UnityEngine.UI
     {
         public float preferredWidth;
         public float preferredHeight;
+        public float minWidth;
     }
 }
