@@ -90,7 +90,6 @@ public class LabelsSettingsTipsTests : GameTest
         Assert.Equal("494", label.text);
         Engine.Frame();
         Assert.Equal("490", label.text);
-        Engine.Step(0.1f);
         Assert.Equal(2, ends);
     }
 
