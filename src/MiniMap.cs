@@ -141,7 +141,7 @@ public class MiniMap : MonoBehaviour
         {
             if (points[i] == miniPoint)
             {
-                Destroy(points[i].inMiniMapUI);
+                Destroy(points[i].inMiniMapUI.gameObject);
                 points.RemoveAt(i);
             }
         }

@@ -73,6 +73,14 @@ namespace UnityEngine
         /// <summary>Puts the mouse pointer at a screen position.</summary>
         public static void SetMouse(Vector3 position) { Input.mousePosition = position; }
 
+        /// <summary>Clicks the immediate-mode GUI control with that text: OnGUI runs once, as for the mouse event.</summary>
+        public static void ClickGUI(string text)
+        {
+            GUI.clicked = text;
+            try { RunAll(Behaviours(), "OnGUI"); }
+            finally { GUI.clicked = null; }
+        }
+
         /// <summary>Holds an input axis ("Vertical", "Horizontal", ...) at a value.</summary>
         public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }
 

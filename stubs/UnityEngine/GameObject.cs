@@ -54,6 +54,12 @@ namespace UnityEngine
             Engine.ActiveChanged(this, was);
         }
 
+        /// <summary>Sets this object and each object below it active or inactive.</summary>
+        public void SetActiveRecursively(bool state)
+        {
+            foreach (Transform t in transform.SelfAndDescendants()) t.gameObject.SetActive(state);
+        }
+
         public bool CompareTag(string tag) { return this.tag == tag; }
 
         public Component AddComponent(Type type) { return Engine.AddComponent(this, type); }

@@ -1,5 +1,6 @@
-// Stand-in for the engine's materials, renderers, lights, cameras and gizmos: plain state that nothing draws.
-// Materials keep the values set on them; a Texture2D keeps its pixels, encoded and decoded with ImageSharp.
+// Stand-in for the engine's materials, shaders, renderers, lights, cameras, render settings and gizmos:
+// plain state that nothing draws. Materials keep the values set on them; a Texture2D keeps its pixels,
+// encoded and decoded with ImageSharp.
 using System.Collections.Generic;
 using System.IO;
 using ImageSharpImage = SixLabors.ImageSharp.Image;
@@ -13,14 +14,25 @@ namespace UnityEngine
         Dictionary<string, float> floats = new Dictionary<string, float>();
         Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+        Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
+
+        public Shader shader;
+
+        public Material(Shader shader)
+        {
+            this.shader = shader;
+            name = shader.name;
+        }
 
         public Material(Material source)
         {
             name = source.name;
+            shader = source.shader;
             colors = new Dictionary<string, Color>(source.colors);
             floats = new Dictionary<string, float>(source.floats);
             textures = new Dictionary<string, Texture>(source.textures);
             offsets = new Dictionary<string, Vector2>(source.offsets);
+            vectors = new Dictionary<string, Vector4>(source.vectors);
         }
 
         internal Material() { }
@@ -37,6 +49,8 @@ namespace UnityEngine
         public void SetTexture(string name, Texture value) { textures[name] = value; }
         public Vector2 GetTextureOffset(string name) { return offsets.TryGetValue(name, out Vector2 o) ? o : Vector2.zero; }
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
+        public Vector4 GetVector(string name) { return vectors.TryGetValue(name, out Vector4 v) ? v : new Vector4(); }
+        public void SetVector(string name, Vector4 value) { vectors[name] = value; }
 
         internal override Object CloneAsset() { return new Material(this); }
     }
@@ -47,6 +61,7 @@ namespace UnityEngine
         [System.NonSerialized] Material instance;
 
         public bool enabled = true;
+        public bool isPartOfStaticBatch { get; internal set; }
 
         public Material[] sharedMaterials
         {
@@ -69,6 +84,34 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
+
+    public class Shader : Object { }
+
+    public static class RenderSettings
+    {
+        public static Material skybox;
+        public static Color ambientSkyColor;
+    }
+
+    public static class StaticBatchingUtility
+    {
+        /// <summary>The active renderers under the root become part of one static batch.</summary>
+        public static void Combine(GameObject staticBatchRoot)
+        {
+            foreach (Renderer r in staticBatchRoot.GetComponentsInChildren<Renderer>()) r.isPartOfStaticBatch = true;
+        }
+    }
+
+    public static class Graphics
+    {
+        /// <summary>Draws nothing; as in the engine, the destination becomes the active render target.</summary>
+        public static void Blit(Texture source, RenderTexture dest, Material mat) { RenderTexture.active = dest; }
+    }
+
+    public static class SystemInfo
+    {
+        public static int graphicsShaderLevel { get { return 50; } }
+    }
 
     public class Light : Behaviour
     {

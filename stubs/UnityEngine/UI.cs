@@ -1,7 +1,20 @@
 // Stand-in for the engine's UI: RectTransform, CanvasGroup, the graphics and the controls, as plain state.
-// Controls don't react to pointers here: whoever plays the engine invokes their events.
+// Controls don't react to pointers here: whoever plays the engine invokes their events. The immediate-mode
+// GUI draws nothing; its controls see the click that whoever plays the engine makes (Engine.ClickGUI).
 namespace UnityEngine
 {
+    public static class GUI
+    {
+        internal static string clicked;
+
+        public static bool Toggle(Rect position, bool value, string text) { return text == clicked ? !value : value; }
+    }
+
+    public static class GUILayout
+    {
+        public static bool Button(string text) { return text == GUI.clicked; }
+    }
+
     public class Font : Object { }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }

@@ -1,4 +1,4 @@
-// Stand-in for the engine's vector types Vector2 and Vector3.
+// Stand-in for the engine's vector types Vector2, Vector3 and Vector4.
 using System;
 using System.Globalization;
 
@@ -105,5 +105,16 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Vector2 v && Equals(v); }
         public override int GetHashCode() { return HashCode.Combine(x, y); }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y); }
+    }
+
+    [Serializable]
+    public struct Vector4
+    {
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
     }
 }
