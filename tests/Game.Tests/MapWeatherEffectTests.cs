@@ -205,7 +205,7 @@ public class MapWeatherEffectTests : GameTest
             for (int i = 0; i < 4; i++) Ui(i.ToString(), map.transform).gameObject.AddComponent<MeshRenderer>();
             changer = new GameObject("SceneChanger").AddComponent<SceneChanger>();
             changer.road = changer.cliff = changer.two = changer.ground = changer.bottom = new Material(new Shader());
-            changer.road.mainTexture = new Texture2D();
+            changer.road.mainTexture = new Texture2D(2, 2, TextureFormat.RGB24, false);
             props = new GameObject("Props").transform;
             for (int i = 0; i < 2; i++)
             {
