@@ -139,11 +139,6 @@ public class SceneButton1 : SDKComponent
 
     public override void BuySucceeded()
     {
-        data.isunlcok = true;
-        Main.Sington().GetUserData().nowScene = data.Key;
-        LoadData(data.Key);
-        MasterAudio.PlaySound("Buy");
-        NotificationCenter.DefaultCenter.PostNotification(this, "FreashSceneChoose");
         SuccessFullyUpgradeCars();
     }
 
