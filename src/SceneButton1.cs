@@ -139,7 +139,11 @@ public class SceneButton1 : SDKComponent
 
     public override void BuySucceeded()
     {
-        SuccessFullyUpgradeCars();
+        data.isunlcok = true;
+        Main.Sington().GetUserData().nowScene = data.Key;
+        LoadData(data.Key);
+        MasterAudio.PlaySound("Buy");
+        NotificationCenter.DefaultCenter.PostNotification(this, "FreashSceneChoose");
     }
 
     private void BuyYes()
