@@ -127,7 +127,7 @@ public class DailyBonusControl:MonoBehaviour{
 				PlayerPrefs.SetInt(NowDay,DateTime.Now.DayOfYear);
 				FreshDayState();
 				NotificationCenter.DefaultCenter.PostNotification(this,"FreshCheckState");
-				OnGetReward();
+				if(OnGetReward!=null) OnGetReward();
 			});
 		} else {
 			dayList[dayNumber].GetADsReward(()=>{
@@ -136,7 +136,7 @@ public class DailyBonusControl:MonoBehaviour{
 				PlayerPrefs.SetInt(NowDay,DateTime.Now.DayOfYear);
 				FreshDayState();
 				NotificationCenter.DefaultCenter.PostNotification(this,"FreshCheckState");
-				OnGetReward();
+				if(OnGetReward!=null) OnGetReward();
 			});
 		}
 		NotificationCenter.DefaultCenter.PostNotification(this,"FreshRedPointSymbol");

@@ -8,6 +8,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
+        public bool playOnAwake = true;
         public float volume = 1f;
         public bool isPlaying { get; private set; }
 
