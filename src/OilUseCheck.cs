@@ -7,6 +7,8 @@ public class OilUseCheck : MonoBehaviour
 
     AxisTouchButton DpadAxis;
 
+    float DpadAxisValue;
+
     public bool useOil = true;
 
 	void Start ()
@@ -21,6 +23,10 @@ public class OilUseCheck : MonoBehaviour
         }
 
         DpadAxis = GetComponent<AxisTouchButton>();
+        if (DpadAxis != null)
+        {
+            DpadAxisValue = DpadAxis.axisValue;
+        }
     }
 
     void Update()
@@ -48,14 +54,14 @@ public class OilUseCheck : MonoBehaviour
         {
             if (this.DpadAxis != null)
             {
-                this.DpadAxis.axisValue = this.DpadAxis.axisValue * 1;
+                this.DpadAxis.axisValue = this.DpadAxisValue * 1;
             }
         }
         else
         {
             if (this.DpadAxis != null)
             {
-                this.DpadAxis.axisValue = this.DpadAxis.axisValue * 0;
+                this.DpadAxis.axisValue = this.DpadAxisValue * 0;
             }
         }
     }

@@ -1,0 +1,4 @@
+public enum FreeModeClasee
+{
+	Free_Plane
+}
