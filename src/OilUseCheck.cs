@@ -54,14 +54,15 @@ public class OilUseCheck : MonoBehaviour
         {
             if (this.DpadAxis != null)
             {
-                this.DpadAxis.axisValue = this.DpadAxisValue * 1;
+                this.DpadAxis.axisValue = this.DpadAxis.axisValue == 0 ? this.DpadAxisValue : this.DpadAxis.axisValue;
+                this.DpadAxisValue = this.DpadAxis.axisValue;
             }
         }
         else
         {
             if (this.DpadAxis != null)
             {
-                this.DpadAxis.axisValue = this.DpadAxisValue * 0;
+                this.DpadAxis.axisValue = this.DpadAxis.axisValue * 0;
             }
         }
     }
