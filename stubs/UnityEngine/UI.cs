@@ -129,6 +129,7 @@ namespace UnityEngine.UI
     public class Selectable : EventSystems.UIBehaviour
     {
         public bool interactable = true;
+        public Graphic targetGraphic;
     }
 
     public class Button : Selectable
@@ -155,10 +156,13 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
+        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
         public class ScrollEvent : Events.UnityEvent<float> { }
         public ScrollEvent onValueChanged = new ScrollEvent();
         public float value;
         public float size;
+        public Direction direction;
+        public RectTransform handleRect;
     }
 
     public class ScrollRect : EventSystems.UIBehaviour
