@@ -1,7 +1,7 @@
 // The start: does the engine's part for one level. It loads the game data through Main, builds what the
 // "ingame" scene of the user's current level holds (the level rule with its mission chain, the user's
 // truck, the park area), holds the throttle, delivers the ParkCube's contacts with the triggers it
-// reaches, and steps frames until the level is over.
+// reaches, steps frames until the level is over, and collects the reward on the win panel.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -48,6 +48,11 @@ public static class Program
         }
         Console.WriteLine((rule.uiCtrl.winPanel.activeSelf ? "won" : "failed") + " with " + rule.time.ToString("F1") + " s left");
         Console.WriteLine("stars: " + rule.stars + ", best: " + main.GetNowLevelData(level).nowStars + ", next level unlocked: " + main.GetNowLevelData(level + 1).isunlcok);
+        if (rule.uiCtrl.winPanel.activeSelf)
+        {
+            rule.uiCtrl.winPanel.GetComponent<RewardMoneyScript>().LevelRewardMultiply();
+            Engine.Step(1f);
+        }
         Console.WriteLine("coins after: " + main.GetUserData().money);
     }
 
@@ -60,6 +65,9 @@ public static class Program
         rule.uiCtrl = new GameObject("UI").AddComponent<InGameUICtrl>();
         rule.uiCtrl.winPanel = Hidden("WinPanel");
         rule.uiCtrl.failPanel = Hidden("FailPanel");
+        RewardMoneyScript reward = rule.uiCtrl.winPanel.AddComponent<RewardMoneyScript>();
+        reward.Oextrat = Label("Reward");
+        reward.Totaltext = Label("Total");
         rule.followCamera = new GameObject("Camera").AddComponent<FollowCamera>();
 
         GameObject truck = new GameObject(truckName) { tag = "Player" };
@@ -77,6 +85,13 @@ public static class Program
         triggers.Add(park.parkArea.center.gameObject);
         rule.missionNodes.Add(park);
         rule.missionNodes.Add(new GameObject("SuccessNode").AddComponent<SuccessNode>());
+    }
+
+    static TextChangeAnimation Label(string name)
+    {
+        TextChangeAnimation label = new GameObject(name).AddComponent<TextChangeAnimation>();
+        label.GetComponent<UnityEngine.UI.Text>().text = "0";
+        return label;
     }
 
     static GameObject Hidden(string name)

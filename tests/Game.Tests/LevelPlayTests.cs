@@ -1,4 +1,5 @@
 using System;
+using eeGames.Widget;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -61,6 +62,13 @@ public class LevelPlayTests : GameTest
         return area;
     }
 
+    static TextChangeAnimation Label(string name, string text)
+    {
+        TextChangeAnimation label = new GameObject(name).AddComponent<TextChangeAnimation>();
+        label.GetComponent<Text>().text = text;
+        return label;
+    }
+
     static void Enter(Component trigger, Transform other)
     {
         trigger.gameObject.SendMessage("OnTriggerEnter", other.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
@@ -76,11 +84,15 @@ public class LevelPlayTests : GameTest
     {
         ParkNode park = null;
         SuccessNode success = null;
+        RewardMoneyScript reward = null;
         Play(() =>
         {
             park = Node<ParkNode>("Park");
             park.parkArea = Area(new Vector3(0, 0, 40));
             success = Node<SuccessNode>("Success");
+            reward = rule.uiCtrl.winPanel.AddComponent<RewardMoneyScript>();
+            reward.Oextrat = Label("Extra", "0");
+            reward.Totaltext = Label("Total", "50");
         });
         Engine.SetAxis("Vertical", 1);
         Engine.Frame();
@@ -100,6 +112,10 @@ public class LevelPlayTests : GameTest
         Assert.True(Main.Sington().GetNowLevelData(2).isunlcok);
         Assert.Equal(100, rule.uiCtrl.nowGameGetMoney);
         Assert.False(truck.canControl);
+        reward.LevelRewardMultiply();
+        Engine.Step(1.1f);
+        Assert.Equal(1100, Main.Sington().GetUserData().money);
+        Assert.Equal("150", reward.Totaltext.GetComponent<Text>().text);
     }
 
     [Fact]
@@ -306,8 +322,61 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void TriggersPostAndToggleForWhatTheyWatch()
+    public void TheStarBarShowsTheTimeOfEachStarAndPopsItWhenPassed()
     {
+        ShowUIStarsContr bar = null;
+        UITween[] pops = new UITween[3];
+        Play(() =>
+        {
+            bar = new GameObject("StarBar").AddComponent<ShowUIStarsContr>();
+            bar.carParkGameRule = rule;
+            bar.StarText = new GameObject("StarText").AddComponent<Text>();
+            for (int i = 0; i < 3; i++)
+            {
+                pops[i] = new GameObject("Star" + (i + 1)).AddComponent<UITween>();
+                pops[i].key = "ShowStar" + (i + 1);
+                pops[i].showPosition = Vector3.one;
+            }
+        });
+        Engine.Step(29.5f);
+        Assert.Equal("01:30", bar.StarText.text);
+        Assert.Equal(Vector3.zero, pops[2].transform.localPosition);
+        Engine.Step(1.5f);
+        Assert.Equal("01:00", bar.StarText.text);
+        Near(Vector3.one, pops[2].transform.localPosition);
+        Assert.Equal(Vector3.zero, pops[1].transform.localPosition);
+        Engine.Step(60f);
+        Assert.Equal("00:30", bar.StarText.text);
+        Near(Vector3.one, pops[0].transform.localPosition);
+    }
+
+    [Fact]
+    public void TriggersAndTheTutorialSliderDoWhatTheirCodeSays()
+    {
+        TipSlider crank = null, shovel = null;
+        int reached = 0;
+        Play(() =>
+        {
+            crank = new GameObject("Tip").AddComponent<TipSlider>();
+            crank.currentSlier = new GameObject("CrankSlider").AddComponent<Slider>();
+            crank.requireValue = 1;
+            crank.targetEvent.AddListener(() => reached++);
+            shovel = new GameObject("Tip2").AddComponent<TipSlider>();
+            shovel.currentSlier = new GameObject("ShovelTip").AddComponent<Slider>();
+        });
+        rule.uiCtrl.shovelSlider.value = 0;
+        Engine.Frame();
+        Assert.Same(rule.uiCtrl.crankSlider, crank.targetSlider);
+        Assert.Same(rule.uiCtrl.shovelSlider, shovel.targetSlider);
+        Assert.Equal(0.01f, shovel.currentSlier.value);
+        crank.currentSlier.value = 0.5f;
+        Engine.Frame();
+        Assert.Equal(0.5f, rule.uiCtrl.crankSlider.value);
+        Assert.Equal(0, reached);
+        crank.currentSlier.value = 1;
+        Engine.Frame();
+        Assert.Equal(1, reached);
+
         GameObject roof = new GameObject("Roof");
         InhouseTrigger house = new GameObject("House").AddComponent<InhouseTrigger>();
         house.hideObject = roof;
