@@ -36,7 +36,8 @@ public static class Program
                 if (near && inside.Add(trigger))
                 {
                     trigger.SendMessage("OnTriggerEnter", cube.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
-                    Engine.SetAxis("Vertical", 0);
+                    if (trigger.GetComponent<ParkTriger>() != null)
+                        Engine.SetAxis("Vertical", 0);
                 }
             }
             MissionNode active = rule.missionNodes.Find(n => n.isActive);
@@ -56,7 +57,7 @@ public static class Program
         Console.WriteLine("coins after: " + main.GetUserData().money);
     }
 
-    /// <summary>The objects of the ingame scene: the rule, its UI and camera, the truck, a park area ahead and the chain.</summary>
+    /// <summary>The objects of the ingame scene: the rule, its UI and camera, the truck, and the chain: a guide point, a park area, success.</summary>
     static void BuildLevel(string truckName)
     {
         GameObject ruleObject = new GameObject("GameRule");
@@ -77,6 +78,11 @@ public static class Program
         parkCube.transform.SetParent(truck.transform, false);
         rule.userCar = truck.AddComponent<RCCCarControllerV2>();
 
+        GuidePointNode guide = new GameObject("GuidePointNode").AddComponent<GuidePointNode>();
+        guide.transform.position = new Vector3(0, 0, 30);
+        guide.view = new GameObject("GuideView");
+        triggers.Add(guide.gameObject);
+        rule.missionNodes.Add(guide);
         ParkNode park = new GameObject("ParkNode").AddComponent<ParkNode>();
         park.parkArea = new GameObject("ParkArea").AddComponent<ParkArea>();
         park.parkArea.transform.position = new Vector3(0, 0, 60);

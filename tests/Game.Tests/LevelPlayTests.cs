@@ -82,11 +82,19 @@ public class LevelPlayTests : GameTest
     [Fact]
     public void ALevelIsPlayedToTheWinThroughItsChain()
     {
+        GuidePointNode guide = null;
         ParkNode park = null;
         SuccessNode success = null;
         RewardMoneyScript reward = null;
         Play(() =>
         {
+            guide = Node<GuidePointNode>("Guide");
+            guide.transform.position = new Vector3(0, 0, 20);
+            guide.isOther = true;
+            guide.view = new GameObject("GuideView");
+            guide.view.AddComponent<MiniMapPoint>();
+            guide.view.AddComponent<MeshRenderer>();
+            guide.gameObject.AddComponent<GuideNodeReward>().eatEffect = new GameObject("Effect");
             park = Node<ParkNode>("Park");
             park.parkArea = Area(new Vector3(0, 0, 40));
             success = Node<SuccessNode>("Success");
@@ -96,8 +104,16 @@ public class LevelPlayTests : GameTest
         });
         Engine.SetAxis("Vertical", 1);
         Engine.Frame();
+        Assert.True(guide.isActive && guide.view.activeSelf && !park.parkArea.gameObject.activeSelf);
+        Assert.Equal(Color.red, guide.view.GetComponent<MiniMapPoint>().uiColor);
+        Assert.Contains(guide.transform, rule.ingameMission.mainTarget);
+        for (int i = 0; i < 1000 && cube.position.z < 18; i++) Engine.Frame();
+        Enter(guide, cube);
+        Assert.NotNull(GameObject.Find("Effect(Clone)"));
+        Assert.Equal(1500, Main.Sington().GetUserData().money);
+        Assert.False(guide.isActive || guide.view.activeSelf);
         Assert.True(park.isActive && park.parkArea.gameObject.activeSelf);
-        Assert.Contains(park.transform, rule.ingameMission.mainTarget);
+        Assert.Equal(new[] { park.transform }, rule.ingameMission.mainTarget);
         for (int i = 0; i < 1000 && cube.position.z < 35; i++) Engine.Frame();
         Enter(park.parkArea.center, cube);
         Engine.SetAxis("Vertical", 0);
@@ -114,7 +130,7 @@ public class LevelPlayTests : GameTest
         Assert.False(truck.canControl);
         reward.LevelRewardMultiply();
         Engine.Step(1.1f);
-        Assert.Equal(1100, Main.Sington().GetUserData().money);
+        Assert.Equal(1600, Main.Sington().GetUserData().money);
         Assert.Equal("150", reward.Totaltext.GetComponent<Text>().text);
     }
 
