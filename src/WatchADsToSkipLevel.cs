@@ -60,7 +60,7 @@ public class WatchADsToSkipLevel : MonoBehaviour {
         }
 
 
-        if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok == true)
+        else if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok == true)
         {
             if (this.transform.localScale != Vector3.zero)
             {

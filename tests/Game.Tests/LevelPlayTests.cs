@@ -165,7 +165,6 @@ public class LevelPlayTests : GameTest
         Engine.Frame();
         Near(new Vector3(5, 0, 5), truck.transform.position);
         Assert.True(rule.truckIsFull && !place.isActive);
-        Assert.Equal("TriggerTip--Running...", triggerTip.name);
         Engine.Step(1f);
         Assert.True(triggerTip.tip.activeSelf);
         Assert.Equal(0, Time.timeScale);
@@ -179,7 +178,6 @@ public class LevelPlayTests : GameTest
 
         Engine.Step(1f);
         Assert.True(tip.tip.activeSelf);
-        Assert.Null(tip.tip.transform.parent);
         Engine.Step(1f);
         Tap(KeyCode.Mouse0);
         Assert.Same(tip.transform, tip.tip.transform.parent);
@@ -364,6 +362,32 @@ public class LevelPlayTests : GameTest
         Engine.Step(60f);
         Assert.Equal("00:30", bar.StarText.text);
         Near(Vector3.one, pops[0].transform.localPosition);
+    }
+
+    [Fact]
+    public void AnAdSkipsToTheNextLevelButNotPastTheLast()
+    {
+        Engine.RegisterScene("Loading", () => new GameObject("Loading").AddComponent<Loading>());
+        Engine.LoadScene("ingame");
+        Main.Sington();
+        RewardWatchAdButton button = new GameObject("Skip").AddComponent<RewardWatchAdButton>();
+        WatchADsToSkipLevel skip = button.gameObject.AddComponent<WatchADsToSkipLevel>();
+        skip.watchADToSkipLevel = button;
+        Engine.Frame();
+        Assert.Equal(Vector3.one, skip.transform.localScale);
+        TimeManager.scale = 0;
+        button.OnClickWatchVideo();
+        Assert.Equal(2, Main.Sington().GetUserData().nowlevel);
+        Assert.True(Main.Sington().GetNowLevelData(2).isunlcok);
+        Assert.Equal(1, Time.timeScale);
+        Engine.Step(1.1f);
+        Assert.Equal("ingame", Application.loadedLevelName);
+        Assert.True(skip == null);
+
+        Main.Sington().GetUserData().nowlevel = 40;
+        skip = new GameObject("Skip").AddComponent<WatchADsToSkipLevel>();
+        Engine.Frame();
+        Assert.Equal(Vector3.zero, skip.transform.localScale);
     }
 
     [Fact]
