@@ -322,9 +322,12 @@ public class LevelPlayTests : GameTest
         Assert.Equal("0", heard);
         rule.ChangeToLoader();
         final.parkArea.succeed = true;
+        rule.followCamera.cameras = new[] { new GameObject("Follow"), new GameObject("UnLoadObject") };
+        rule.followCamera.ChangeCameraByNameWithFade("UnLoadObject", 0.2f, 0.2f);
         Engine.Step(0.5f);
         Assert.Equal("04", heard);
         Assert.True(final.isActive && !rule.unLoadOver);
+        Assert.True(rule.followCamera.cameras[1].activeSelf && !rule.followCamera.cameras[0].activeSelf);
         NotificationCenter.DefaultCenter.PostNotification(arrows, "DumpTruckUnloadMissionOver");
         Engine.Frame();
         Assert.True(rule.unLoadOver && rule.isGameOver && !loader.canControl);
