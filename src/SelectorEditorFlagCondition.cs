@@ -99,7 +99,7 @@ public class SelectorImageCondition : SelectorCondition
     }
 
     [ContextMenu("Cull Result")]
-    public void CullResult()
+    public override void CullResult()
     {
         if (this.targetSelector == null)
         {

@@ -18,7 +18,7 @@ public class SelectorNameCondition : SelectorCondition
 
 
     [ContextMenu("Cull Result")]
-    public void CullResult ()
+    public override void CullResult ()
     {
         if (targetSelector == null) {
             return;

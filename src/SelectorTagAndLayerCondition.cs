@@ -21,7 +21,7 @@ public class SelectorTagAndLayerCondition : SelectorCondition
 
 
     [ContextMenu("Cull Result")]
-    public void CullResult ()
+    public override void CullResult ()
     {
         if (targetSelector == null) {
             return;

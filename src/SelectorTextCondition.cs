@@ -20,7 +20,7 @@ public class SelectorTextCondition : SelectorCondition
 
 
     [ContextMenu("Cull Result")]
-    public void CullResult ()
+    public override void CullResult ()
     {
         if (targetSelector == null) {
             return;

@@ -58,7 +58,7 @@ public class  SelectorTransformCondition : SelectorCondition
     public void CullTranformLocalRotationX ()
     {
         for (int i = 0; i < targetSelector.results.Count; i++) {
-            if (!CompareFloat (targetSelector.results [i].transform.rotation.eulerAngles.x, targetValue, flag)) {
+            if (!CompareFloat (targetSelector.results [i].transform.localRotation.eulerAngles.x, targetValue, flag)) {
                 targetSelector.results.RemoveAt (i);
                 i--;
             }
@@ -70,7 +70,7 @@ public class  SelectorTransformCondition : SelectorCondition
     public void CullTranformLocalRotationY ()
     {
         for (int i = 0; i < targetSelector.results.Count; i++) {
-            if (!CompareFloat (targetSelector.results [i].transform.rotation.eulerAngles.y, targetValue, flag)) {
+            if (!CompareFloat (targetSelector.results [i].transform.localRotation.eulerAngles.y, targetValue, flag)) {
                 targetSelector.results.RemoveAt (i);
                 i--;
             }
@@ -82,7 +82,7 @@ public class  SelectorTransformCondition : SelectorCondition
     public void CullTranformLocalRotationZ ()
     {
         for (int i = 0; i < targetSelector.results.Count; i++) {
-            if (!CompareFloat (targetSelector.results [i].transform.rotation.eulerAngles.z, targetValue, flag)) {
+            if (!CompareFloat (targetSelector.results [i].transform.localRotation.eulerAngles.z, targetValue, flag)) {
                 targetSelector.results.RemoveAt (i);
                 i--;
             }

@@ -1,5 +1,7 @@
 // Stand-in for the engine's audio and animation: plain state (isPlaying after Play, the state name
-// after Play or CrossFade).
+// after Play or CrossFade, the IK goals and hints set).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class AudioClip : Object { }
@@ -28,5 +30,20 @@ namespace UnityEngine
 
         public void Play(string stateName) { state = stateName; }
         public void CrossFade(string stateName, float transitionDuration) { state = stateName; }
+
+        // The IK pass's goals and hints, as the last calls set them.
+        public readonly Dictionary<AvatarIKGoal, float> ikPositionWeights = new Dictionary<AvatarIKGoal, float>();
+        public readonly Dictionary<AvatarIKGoal, float> ikRotationWeights = new Dictionary<AvatarIKGoal, float>();
+        public readonly Dictionary<AvatarIKGoal, Vector3> ikPositions = new Dictionary<AvatarIKGoal, Vector3>();
+        public readonly Dictionary<AvatarIKGoal, Quaternion> ikRotations = new Dictionary<AvatarIKGoal, Quaternion>();
+        public readonly Dictionary<AvatarIKHint, float> ikHintPositionWeights = new Dictionary<AvatarIKHint, float>();
+        public readonly Dictionary<AvatarIKHint, Vector3> ikHintPositions = new Dictionary<AvatarIKHint, Vector3>();
+
+        public void SetIKPositionWeight(AvatarIKGoal goal, float value) { ikPositionWeights[goal] = value; }
+        public void SetIKRotationWeight(AvatarIKGoal goal, float value) { ikRotationWeights[goal] = value; }
+        public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { ikPositions[goal] = goalPosition; }
+        public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { ikRotations[goal] = goalRotation; }
+        public void SetIKHintPositionWeight(AvatarIKHint hint, float value) { ikHintPositionWeights[hint] = value; }
+        public void SetIKHintPosition(AvatarIKHint hint, Vector3 hintPosition) { ikHintPositions[hint] = hintPosition; }
     }
 }

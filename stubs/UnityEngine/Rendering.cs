@@ -57,29 +57,46 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        Material shared;
+        Material[] shared = new Material[0];
         [System.NonSerialized] Material instance;
 
         public bool enabled = true;
         public bool isPartOfStaticBatch { get; internal set; }
+        public UnityEngine.Rendering.ShadowCastingMode shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+        public bool receiveShadows = true;
 
+        /// <summary>A copy of the renderer's materials, as in the engine: a change takes effect when assigned back.</summary>
         public Material[] sharedMaterials
         {
-            get { return shared == null ? new Material[0] : new[] { shared }; }
-            set { sharedMaterial = value.Length > 0 ? value[0] : null; }
+            get { return (Material[])shared.Clone(); }
+            set { shared = (Material[])value.Clone(); instance = null; }
         }
 
-        public Material sharedMaterial { get { return shared; } set { shared = value; instance = null; } }
+        /// <summary>The first material.</summary>
+        public Material sharedMaterial
+        {
+            get { return shared.Length > 0 ? shared[0] : null; }
+            set
+            {
+                if (shared.Length == 0) shared = new Material[1];
+                shared[0] = value;
+                instance = null;
+            }
+        }
 
         /// <summary>This renderer's own copy of its shared material, made on first use.</summary>
         public Material material
         {
             get
             {
-                if (instance == null) instance = shared == null ? new Material() : new Material(shared) { name = shared.name + " (Instance)" };
+                if (instance == null) instance = sharedMaterial == null ? new Material() : new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" };
                 return instance;
             }
-            set { shared = instance = value; }
+            set
+            {
+                sharedMaterial = value;
+                instance = value;
+            }
         }
     }
 
@@ -113,8 +130,11 @@ namespace UnityEngine
         public static int graphicsShaderLevel { get { return 50; } }
     }
 
+    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
+
     public class Light : Behaviour
     {
+        public LightType type = LightType.Point;
         public Color color = Color.white;
         public float intensity = 1f;
     }
@@ -158,6 +178,8 @@ namespace UnityEngine
             height = h;
             pixels = new Color[w * h];
         }
+
+        public Color32[] GetPixels32() { return System.Array.ConvertAll(pixels, c => (Color32)c); }
 
         public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
 
@@ -243,7 +265,10 @@ namespace UnityEngine
         }
     }
 
-    public class Mesh : Object { }
+    public class Mesh : Object
+    {
+        public Vector3[] vertices = new Vector3[0];
+    }
 
     public class MeshFilter : Component
     {
@@ -256,6 +281,8 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
+        /// <summary>No particles live on here: the system is alive while it plays.</summary>
+        public bool IsAlive() { return isPlaying; }
     }
 
     public class Camera : Behaviour
@@ -280,5 +307,17 @@ namespace UnityEngine
         public byte a;
 
         public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+        public static implicit operator Color32(Color c)
+        {
+            return new Color32(Byte(c.r), Byte(c.g), Byte(c.b), Byte(c.a));
+        }
+
+        static byte Byte(float v) { return (byte)System.Math.Round(Mathf.Clamp01(v) * 255f); }
     }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
 }

@@ -78,8 +78,8 @@ namespace UnityEngine
 
         public static float value { get { return (float)random.NextDouble(); } }
 
-        /// <summary>An int from min up to but not including max.</summary>
-        public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
+        /// <summary>An int from min up to but not including max; with max below min, from min down to above max.</summary>
+        public static int Range(int min, int max) { return max == min ? min : max < min ? min - random.Next(min - max) : random.Next(min, max); }
 
         /// <summary>A float from min to max, both included.</summary>
         public static float Range(float min, float max) { return min + (max - min) * value; }

@@ -1,0 +1,5 @@
+public enum TransformAdjustCalculation
+{
+    Addition,
+    multiply
+}
