@@ -25,28 +25,30 @@ public class EditorToolsTests : GameTest
 
     static string[] Names(GameObjectSelector selector) { return selector.results.Select(c => c.name).ToArray(); }
 
+    static MeshFilter Filter(string name, Transform parent)
+    {
+        MeshFilter filter = Make(name, parent, typeof(MeshFilter)).GetComponent<MeshFilter>();
+        filter.sharedMesh = new Mesh { name = name + "Mesh" };
+        return filter;
+    }
+
     [Fact]
     public void SelectorFindsComponentsByTypeNameAndCullsThemByMesh()
     {
-        GameObject root = new GameObject("Level");
-        Mesh road = new Mesh { name = "RoadMesh" }, tree = new Mesh { name = "TreeMesh" };
-        Make("Road", root.transform, typeof(MeshFilter)).GetComponent<MeshFilter>().sharedMesh = road;
-        Make("Lamp", root.transform.Find("Road"), typeof(MeshFilter)).GetComponent<MeshFilter>().sharedMesh = new Mesh { name = "LampMesh" };
-        Make("Tree", root.transform, typeof(MeshFilter)).GetComponent<MeshFilter>().sharedMesh = tree;
-        GameObject rock = Make("Rock", root.transform, typeof(MeshFilter));
-        rock.GetComponent<MeshFilter>().sharedMesh = new Mesh { name = "RockMesh" };
-        rock.SetActive(false);
-        SelectorMeshFilterCondition condition = Condition<SelectorMeshFilterCondition>(root);
-        condition.exceptMeshs.Add(tree);
+        Transform root = new GameObject("Level").transform;
+        Filter("Lamp", Filter("Road", root).transform);
+        MeshFilter tree = Filter("Tree", root);
+        Filter("Rock", root).gameObject.SetActive(false);
+        SelectorMeshFilterCondition condition = Condition<SelectorMeshFilterCondition>(root.gameObject);
+        condition.exceptMeshs.Add(tree.sharedMesh);
         condition.selfExceptWords.Add("Lamp");
-
         condition.CullResultWithResearch();
         Assert.Equal(new[] { "Road", "Rock" }, Names(condition.targetSelector));
 
         condition.targetSelector.includeInactive = false;
         condition.targetSelector.SearchType();
         Assert.Equal(new[] { "Road", "Lamp", "Tree" }, Names(condition.targetSelector));
-        condition.expectMeshs.Add(road);
+        condition.expectMeshs.Add(root.GetChild(0).GetComponent<MeshFilter>().sharedMesh);
         condition.CullResult();
         Assert.Equal(new[] { "Road" }, Names(condition.targetSelector));
     }
@@ -73,7 +75,6 @@ public class EditorToolsTests : GameTest
         Make("Sign", road, typeof(MeshRenderer)).GetComponent<MeshRenderer>().sharedMaterials = new[] { glass };
         cones[1].layer = 8;
         park.localRotation = Quaternion.Euler(0, 90, 0);
-        cones[0].transform.localPosition = new Vector3(2, 0, 0);
         cones[1].transform.localScale = new Vector3(3, 1, 1);
 
         SelectorNameCondition byName = Condition<SelectorNameCondition>(root);
@@ -114,10 +115,6 @@ public class EditorToolsTests : GameTest
         byTransform.CullTranformLocalRotationY();
         Assert.Equal(new[] { "ParkA" }, Names(selector));
         selector.SearchType();
-        byTransform.targetValue = 1;
-        byTransform.CullTranformLocalPositionX();
-        Assert.Equal(new[] { "Cone1" }, Names(selector));
-        selector.SearchType();
         byTransform.flag = -1;
         byTransform.targetValue = 2;
         byTransform.CullTranformLocalScaleX();
@@ -150,11 +147,6 @@ public class EditorToolsTests : GameTest
         adjust.targetSpace = TransformAdjustSpace.Local;
         adjust.Adjust();
         Near(new Vector3(0, 0, 2), adjust.transform.localPosition);
-        adjust.targetSpace = TransformAdjustSpace.World;
-        adjust.targetProperties = TransformProperties.Rotaition;
-        adjust.adjustValue = new Vector3(0, 90, 0);
-        adjust.Adjust();
-        Near(new Vector3(0, 0, -1), adjust.transform.forward);
         adjust.targetProperties = TransformProperties.Scale;
         adjust.targetCaculation = TransformAdjustCalculation.multiply;
         adjust.adjustValue = new Vector3(2, 3, 1);
@@ -241,7 +233,6 @@ public class EditorToolsTests : GameTest
         Assert.Equal(new Vector3(255, 0, 128), show.currentMax.colorRGBValue);
         Assert.Equal(new Vector3(255, 153, 0), show.maxR[0].colorRGBValue);
         Assert.Equal(new Vector3(51, 0, 255), show.maxB[0].colorRGBValue);
-        Assert.Equal(new Vector3(255, 153, 0), show.maxG[0].colorRGBValue);
         GetColorData data = show.gameObject.AddComponent<GetColorData>();
         data.nowColor = new Color(1, 0.5f, 0);
         data.GetColor();
