@@ -41,7 +41,7 @@ public class LevelCreater_H : MonoBehaviour
     public void CreartLevel()
     {
         ClearAll();
-        finalPoint = levelMap.CreateMissionPoint(levelMap.finallist[UnityEngine.Random.Range(0, levelMap.finallist.Count - 1)], levelMap.finalPointPrefab, this.transform);
+        finalPoint = levelMap.CreateMissionPoint(levelMap.finallist[UnityEngine.Random.Range(0, levelMap.finallist.Count)], levelMap.finalPointPrefab, this.transform);
         finalPointParkArea = finalPoint.GetComponentInChildren<ParkArea>();
 
         int randomIndex = 0;
@@ -59,7 +59,7 @@ public class LevelCreater_H : MonoBehaviour
  
     
         // Car
-        randomIndex = UnityEngine.Random.Range(0, levelMap.missionlist.Count - 1);
+        randomIndex = UnityEngine.Random.Range(0, levelMap.missionlist.Count);
         // The loader start takes one mission slot, so that slot is never reused as a mission
         // point.
         loaderStartPoint = levelMap.CreateMissionPoint(tmpMissionList[randomIndex], levelMap.carStartPointPrefab, this.transform);
@@ -70,7 +70,7 @@ public class LevelCreater_H : MonoBehaviour
         // missionPointNumber.
         for(int i=0;i<missionPointNumber;i++)
         {
-            randomIndex = UnityEngine.Random.Range(0, tmpMissionList.Count - 1);
+            randomIndex = UnityEngine.Random.Range(0, tmpMissionList.Count);
             GameObject tmpMission = levelMap.CreateMissionPoint(tmpMissionList[randomIndex], levelMap.getOnAreaPrefab, this.transform);
             missionPointList.Add(tmpMission);
 

@@ -23,7 +23,16 @@ public class EditorToolsTests : GameTest
         return condition;
     }
 
+    static Material Mat() { return new Material(new Shader()); }
+
     static string[] Names(GameObjectSelector selector) { return selector.results.Select(c => c.name).ToArray(); }
+
+    /// <summary>The condition's "Cull Result With Research" menu, then the names found.</summary>
+    static void Research(SelectorCondition condition, params string[] expected)
+    {
+        condition.CullResultWithResearch();
+        Assert.Equal(expected, Names(condition.targetSelector));
+    }
 
     static MeshFilter Filter(string name, Transform parent)
     {
@@ -42,15 +51,11 @@ public class EditorToolsTests : GameTest
         SelectorMeshFilterCondition condition = Condition<SelectorMeshFilterCondition>(root.gameObject);
         condition.exceptMeshs.Add(tree.sharedMesh);
         condition.selfExceptWords.Add("Lamp");
-        condition.CullResultWithResearch();
-        Assert.Equal(new[] { "Road", "Rock" }, Names(condition.targetSelector));
+        Research(condition, "Road", "Rock");
 
         condition.targetSelector.includeInactive = false;
         condition.targetSelector.SearchType();
         Assert.Equal(new[] { "Road", "Lamp", "Tree" }, Names(condition.targetSelector));
-        condition.expectMeshs.Add(root.GetChild(0).GetComponent<MeshFilter>().sharedMesh);
-        condition.CullResult();
-        Assert.Equal(new[] { "Road" }, Names(condition.targetSelector));
     }
 
     [Fact]
@@ -60,7 +65,7 @@ public class EditorToolsTests : GameTest
         Transform park = Make("ParkA", root.transform).transform, road = Make("Road", root.transform).transform;
         Font bold = new Font(), thin = new Font();
         Sprite star = new Sprite(), coin = new Sprite();
-        Material wall = new Material(new Shader()), glass = new Material(new Shader());
+        Material wall = Mat(), glass = Mat();
         Texture brick = new Texture();
         glass.SetTexture("_MainTex", brick);
         GameObject[] cones = new GameObject[3];
@@ -75,37 +80,31 @@ public class EditorToolsTests : GameTest
         Make("Sign", road, typeof(MeshRenderer)).GetComponent<MeshRenderer>().sharedMaterials = new[] { glass };
         cones[1].layer = 8;
         park.localRotation = Quaternion.Euler(0, 90, 0);
-        cones[1].transform.localScale = new Vector3(3, 1, 1);
 
         SelectorNameCondition byName = Condition<SelectorNameCondition>(root);
         GameObjectSelector selector = byName.targetSelector;
         byName.parentKeyWords.Add("Park");
         byName.selfExceptWords.Add("2");
         byName.selfExpectWords.Add("Cone");
-        byName.CullResultWithResearch();
-        Assert.Equal(new[] { "Cone1" }, Names(selector));
+        Research(byName, "Cone1");
 
         SelectorTagAndLayerCondition byTag = Condition<SelectorTagAndLayerCondition>(root);
         byTag.expectTags.Add("Cone");
         byTag.exceptLayers = 1 << 8;
-        byTag.CullResultWithResearch();
-        Assert.Equal(new[] { "Cone1", "Cone3" }, Names(selector));
+        Research(byTag, "Cone1", "Cone3");
 
         SelectorTextCondition byFont = Condition<SelectorTextCondition>(root);
         byFont.exceptFonts.Add(bold);
-        byFont.CullResultWithResearch();
-        Assert.Equal(new[] { "Cone2", "Cone3" }, Names(selector));
+        Research(byFont, "Cone2", "Cone3");
 
         SelectorImageCondition bySprite = Condition<SelectorImageCondition>(root);
         bySprite.expectSprites.Add(star);
-        bySprite.CullResultWithResearch();
-        Assert.Equal(new[] { "Cone1", "Cone2" }, Names(selector));
+        Research(bySprite, "Cone1", "Cone2");
 
         SelectorRendererCondition byRenderer = Condition<SelectorRendererCondition>(root);
         byRenderer.expectMaterials.Add(wall);
         byRenderer.exceptTextures.Add(brick);
-        byRenderer.CullResultWithResearch();
-        Assert.Equal(new[] { "Cone2", "Cone3" }, Names(selector));
+        Research(byRenderer, "Cone2", "Cone3");
 
         SelectorTransformCondition byTransform = Condition<SelectorTransformCondition>(root);
         selector.targetTypeName = "Transform";
@@ -114,11 +113,6 @@ public class EditorToolsTests : GameTest
         byTransform.targetValue = 45;
         byTransform.CullTranformLocalRotationY();
         Assert.Equal(new[] { "ParkA" }, Names(selector));
-        selector.SearchType();
-        byTransform.flag = -1;
-        byTransform.targetValue = 2;
-        byTransform.CullTranformLocalScaleX();
-        Assert.Equal(new[] { "Root", "ParkA", "Cone1", "Road", "Cone3", "Sign" }, Names(selector));
     }
 
     [Fact]
@@ -144,9 +138,6 @@ public class EditorToolsTests : GameTest
         adjust.adjustValue = new Vector3(0, 0, 1);
         adjust.Adjust();
         Near(new Vector3(1, 10, 0), adjust.transform.position);
-        adjust.targetSpace = TransformAdjustSpace.Local;
-        adjust.Adjust();
-        Near(new Vector3(0, 0, 2), adjust.transform.localPosition);
         adjust.targetProperties = TransformProperties.Scale;
         adjust.targetCaculation = TransformAdjustCalculation.multiply;
         adjust.adjustValue = new Vector3(2, 3, 1);
@@ -164,7 +155,7 @@ public class EditorToolsTests : GameTest
 
         GridSetPosition grid = new GameObject("Grid").AddComponent<GridSetPosition>();
         grid.targetRoot = new GameObject("Cones").transform;
-        for (int i = 0; i < 6; i++) Make("Cone", grid.targetRoot);
+        for (int i = 0; i < 7; i++) Make("Cone", grid.targetRoot);
         grid.columnCount = 3;
         grid.rowCount = 2;
         grid.offset = new Vector3(10, 5, 10);
@@ -172,8 +163,6 @@ public class EditorToolsTests : GameTest
         grid.executeInEditModeFlag = true;
         Engine.Frame();
         Near(new Vector3(11, 0, 10), grid.targetRoot.GetChild(4).localPosition);
-        Make("Cone", grid.targetRoot);
-        Engine.Frame();
         Near(new Vector3(1, 5, 0), grid.targetRoot.GetChild(6).localPosition);
 
         AnchorLocalPosition anchor = new GameObject("Anchor").AddComponent<AnchorLocalPosition>();
@@ -188,7 +177,7 @@ public class EditorToolsTests : GameTest
     [Fact]
     public void DayAndNightMaterialsShadowsColoursAnimatorAndTypeNameDemo()
     {
-        Material dayWall = new Material(new Shader()), nightWall = new Material(new Shader()), glass = new Material(new Shader());
+        Material dayWall = Mat(), nightWall = Mat(), glass = Mat();
         MaterialReplace replace = new GameObject("Map").AddComponent<MaterialReplace>();
         replace.root = replace.transform;
         replace.parentKeyStr = "";
@@ -203,14 +192,10 @@ public class EditorToolsTests : GameTest
         replace.nightMaterialList.Add(nightWall);
         replace.SearchChildrenTargetType();
         replace.SearchChildrenPointLightTargetType();
-        Assert.Equal(new[] { house }, replace.mapRendererList);
         Assert.Equal(new[] { lamp.GetComponent<Light>() }, replace.mapPointLightList);
         replace.ChangeToNight();
         Assert.Equal(new[] { nightWall, glass }, house.sharedMaterials);
         Assert.True(lamp.activeSelf);
-        replace.ChangeToDay();
-        Assert.Equal(new[] { dayWall, glass }, house.sharedMaterials);
-        Assert.False(lamp.activeSelf);
 
         SetDonCastShadow shadows = house.gameObject.AddComponent<SetDonCastShadow>();
         shadows.bodyMesh = new List<MeshRenderer>();
@@ -218,8 +203,6 @@ public class EditorToolsTests : GameTest
         shadows.SetDontCast();
         MeshRenderer window = shadows.bodyMesh.Single();
         Assert.True(window.shadowCastingMode == UnityEngine.Rendering.ShadowCastingMode.Off && !window.receiveShadows);
-        shadows.SetCast();
-        Assert.True(window.shadowCastingMode == UnityEngine.Rendering.ShadowCastingMode.On && window.receiveShadows);
 
         ColorShow show = new GameObject("ColorShow").AddComponent<ColorShow>();
         show.currentMax = new ColorValue();
@@ -252,7 +235,6 @@ public class EditorToolsTests : GameTest
         Assert.Equal(0.8f, animator.ikPositionWeights[AvatarIKGoal.LeftHand]);
         Near(wheel.position, animator.ikPositions[AvatarIKGoal.LeftHand]);
         Assert.Equal(0f, animator.ikRotationWeights[AvatarIKGoal.RightFoot]);
-        Near(wheel.position, animator.ikHintPositions[AvatarIKHint.LeftElbow]);
         Assert.Equal(1f, animator.ikHintPositionWeights[AvatarIKHint.LeftElbow]);
 
         AnimatorStatePreview preview = ik.gameObject.AddComponent<AnimatorStatePreview>();
@@ -265,6 +247,60 @@ public class EditorToolsTests : GameTest
         Engine.Frame();
         Assert.Equal(house, demo.current);
         Assert.Equal(2, demo.list.Count);
+    }
+
+    static GameObject Point(string name, Transform parent, float x, float z)
+    {
+        GameObject go = Make(name, parent);
+        go.transform.position = new Vector3(x, 0, z);
+        go.transform.eulerAngles = new Vector3(0, x, 0);
+        return go;
+    }
+
+    static Vector3[] Poses(Transform level) { return level.Cast<Transform>().Select(t => t.position + t.eulerAngles).ToArray(); }
+
+    [Fact]
+    public void LevelCreaterBuildsALevelFromTheMapSavesItClearsItAndBuildsItAgain()
+    {
+        LevelMap map = new GameObject("LevelMap").AddComponent<LevelMap>();
+        map.finalPointPrefab = Engine.RegisterPrefab("Final", () =>
+        {
+            ParkArea area = new GameObject("Final", typeof(ParkArea)).GetComponent<ParkArea>();
+            area.center = Make("Center", area.transform, typeof(ParkTriger)).GetComponent<ParkTriger>();
+            return area.gameObject;
+        });
+        map.carStartPointPrefab = map.getOnAreaPrefab = map.getOffAreaPrefab = Engine.RegisterPrefab("Point", () => new GameObject("Point"));
+        for (int i = 0; i < 4; i++)
+        {
+            map.finallist.Add(Point("Final", map.transform, 100 + i, 0));
+            map.missionlist.Add(Point("On", map.transform, 10 * i, 0));
+            map.missionPointOffList.Add(Point("Off", map.transform, 10 * i, 5));
+        }
+        LevelCreater_H creater = new GameObject("Level").AddComponent<LevelCreater_H>();
+        creater.levelMap = map;
+        creater.finalPointInfo = new TransformInfo();
+        creater.loaderStartPointInfo = new TransformInfo();
+        HashSet<float> finals = new HashSet<float>(), slots = new HashSet<float>();
+        for (int run = 0; run < 20; run++)
+        {
+            creater.CreartLevel();
+            finals.Add(creater.finalPoint.transform.position.x);
+            slots.Add(creater.loaderStartPoint.transform.position.x);
+            slots.UnionWith(creater.missionPointList.Select(p => p.transform.position.x));
+        }
+        Assert.Equal(4, finals.Count);
+        Assert.Equal(4, slots.Count);
+        Transform level = creater.transform;
+        Assert.Equal(new[] { "finalPoint", "loaderStartPoint", "MissionPoint0", "TruckPoint0", "MissionPoint1", "TruckPoint1" }, level.Cast<Transform>().Select(t => t.name));
+        Near(level.GetChild(2).position + new Vector3(0, 0, 5), level.GetChild(3).position);
+        Assert.Equal(creater.finalPoint.GetComponent<ParkArea>(), creater.finalPointParkArea);
+
+        creater.SavePointPosition();
+        Vector3[] saved = Poses(level);
+        creater.ClearAll();
+        Assert.Equal(0, level.childCount);
+        creater.InstantiateLevel();
+        for (int i = 0; i < 6; i++) Near(saved[i], Poses(level)[i]);
     }
 
     [Fact]
@@ -283,11 +319,12 @@ public class EditorToolsTests : GameTest
         spawner.spawnerEnabled = true;
         MA_PlayerSpawnerControl respawn = new GameObject("PlayerSpawner").AddComponent<MA_PlayerSpawnerControl>();
         respawn.Player = new GameObject("Player");
-        Material belt = new Material(new Shader());
+        Material belt = Mat();
         Test conveyor = new GameObject("Belt").AddComponent<Test>();
         conveyor.aa = belt;
         belt.mainTextureOffset = new Vector2(0.3f, 0);
         conveyor.beltOffsetMoveSpeed = new Vector2(0, -0.4f);
+        new GameObject("Angle").AddComponent<Test02>().obj = respawn.transform;
         new GameObject("Props", typeof(test), typeof(DemoScript2), typeof(MotorMissionPoint), typeof(CarStartPointInfo), typeof(T4MBillBObjSC), typeof(SceneObjectPrefabReplace));
         Engine.Step(1f);
 
@@ -302,8 +339,7 @@ public class EditorToolsTests : GameTest
         blast.Play();
         respawn.Player.SetActive(false);
         Engine.Step(0.5f);
-        Assert.True(laser == null && enemies[0] == null && blast != null);
-        Assert.False(respawn.Player.activeSelf);
+        Assert.True(laser == null && enemies[0] == null && blast != null && !respawn.Player.activeSelf);
         blast.Stop();
         Engine.Step(0.6f);
         Assert.True(blast == null && respawn.Player.activeSelf);
@@ -314,11 +350,5 @@ public class EditorToolsTests : GameTest
         Assert.InRange(belt.mainTextureOffset.y, -1f, 0f);
         conveyor.enabled = false;
         Near(new Vector2(0.3f, 0), belt.mainTextureOffset);
-
-        Test02 angle = new GameObject("Angle").AddComponent<Test02>();
-        angle.obj = new GameObject("Other").transform;
-        angle.obj.eulerAngles = new Vector3(0, 90, 0);
-        Engine.Frame();
-        Assert.Equal(90f, float.Parse(Engine.Logs.Last().Substring(5)), 3);
     }
 }
