@@ -81,6 +81,14 @@ namespace UnityEngine
             finally { GUI.clicked = null; }
         }
 
+        /// <summary>Delivers an input event (a mouse drag, a scroll) to every OnGUI as Event.current.</summary>
+        public static void SendGUIEvent(Event e)
+        {
+            Event.current = e;
+            try { RunAll(Behaviours(), "OnGUI"); }
+            finally { Event.current = new Event(); }
+        }
+
         /// <summary>Holds an input axis ("Vertical", "Horizontal", ...) at a value.</summary>
         public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }
 

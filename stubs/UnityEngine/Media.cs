@@ -45,5 +45,13 @@ namespace UnityEngine
         public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { ikRotations[goal] = goalRotation; }
         public void SetIKHintPositionWeight(AvatarIKHint hint, float value) { ikHintPositionWeights[hint] = value; }
         public void SetIKHintPosition(AvatarIKHint hint, Vector3 hintPosition) { ikHintPositions[hint] = hintPosition; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { name = state }; }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string name;
+
+        public bool IsName(string name) { return this.name == name; }
     }
 }

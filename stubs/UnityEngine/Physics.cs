@@ -54,6 +54,13 @@ namespace UnityEngine
         public float steerAngle;
         public float radius = 0.5f;
         public float rpm;
+
+        /// <summary>No suspension or spin here: the wheel sits at the collider, turned by the steer angle.</summary>
+        public void GetWorldPose(out Vector3 pos, out Quaternion quat)
+        {
+            pos = transform.position;
+            quat = transform.rotation * Quaternion.Euler(0f, steerAngle, 0f);
+        }
     }
 
     public struct LayerMask

@@ -289,6 +289,7 @@ namespace UnityEngine
     {
         public float fieldOfView = 60f;
         public float farClipPlane = 1000f;
+        public float[] layerCullDistances = new float[32];
         public RenderTexture targetTexture;
 
         public static Camera main { get { return FindObjectOfType<Camera>(); } }

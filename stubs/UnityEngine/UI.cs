@@ -1,6 +1,7 @@
 // Stand-in for the engine's UI: RectTransform, CanvasGroup, the graphics and the controls, as plain state.
 // Controls don't react to pointers here: whoever plays the engine invokes their events. The immediate-mode
-// GUI draws nothing; its controls see the click that whoever plays the engine makes (Engine.ClickGUI).
+// GUI draws nothing; its controls see the click that whoever plays the engine makes (Engine.ClickGUI), and
+// OnGUI sees the drags and scrolls it sends (Engine.SendGUIEvent).
 namespace UnityEngine
 {
     public static class GUI
@@ -9,6 +10,17 @@ namespace UnityEngine
 
         public static bool Toggle(Rect position, bool value, string text) { return text == clicked ? !value : value; }
     }
+
+    /// <summary>The input event OnGUI handles: one that Engine.SendGUIEvent delivers, else a layout pass.</summary>
+    public class Event
+    {
+        public static Event current = new Event();
+
+        public EventType type = EventType.Layout;
+        public Vector2 delta;
+    }
+
+    public enum EventType { mouseDrag = 3, ScrollWheel = 6, Layout = 8 }
 
     public static class GUILayout
     {
