@@ -23,7 +23,14 @@ namespace UnityEngine
         public Mesh sharedMesh;
     }
 
-    public class PhysicMaterial : Object { }
+    public class PhysicMaterial : Object
+    {
+        public float dynamicFriction = 0.6f;
+        public float staticFriction = 0.6f;
+        public float bounciness;
+    }
+
+    public enum RigidbodyConstraints { None = 0 }
 
     public class Rigidbody : Component
     {
@@ -33,6 +40,8 @@ namespace UnityEngine
         public bool useGravity = true;
         public float mass = 1f;
         public Vector3 centerOfMass;
+        public bool freezeRotation;
+        public RigidbodyConstraints constraints;
     }
 
     public class Collision
