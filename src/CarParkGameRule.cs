@@ -16,6 +16,8 @@ public class CarParkGameRule : MonoBehaviour
     public RCCCarControllerV2 userCar;
     public RCCCarControllerV2 userLoader;
     public RCCCarControllerV2 userDigger;
+    public SnowClearer loaderSnowClearer;
+    public DumpTruckArea userDumpArea;
     public InGameUICtrl uiCtrl;
     public FollowCamera followCamera;
     public InGameMission ingameMission;
@@ -195,6 +197,24 @@ public class CarParkGameRule : MonoBehaviour
             userDigger.canControl = userDigger == car;
         }
         followCamera.ChangeTarget(car.transform);
+    }
+
+    /// <summary>
+    /// The view of the loader's automatic work: "LoadObject" while it loads, "UnLoadObject" while it
+    /// unloads, and back to "Follow" when it is done.
+    /// </summary>
+    public void ToggleActionCameraView(ActionFlags flag)
+    {
+        string view = "Follow";
+        if (flag == ActionFlags.LoadObject)
+        {
+            view = "LoadObject";
+        }
+        else if (flag == ActionFlags.UnloadObject)
+        {
+            view = "UnLoadObject";
+        }
+        followCamera.ChangeCameraByNameWithFade(view, 0.5f, 0.5f);
     }
 
     /// <summary>

@@ -62,7 +62,7 @@ public class LoaderAutoLoad : MonoBehaviour
         }
         for (int i = 0; i < shovelRotationItems.Length; i++)
     {
-            shovelRotationItems[i].actionDirection = (int) -downSpeed;
+            shovelRotationItems[i].actionDirection = (int)downSpeed;
 
         }
         

@@ -386,6 +386,7 @@ public class LoaderJointAnimator : MonoBehaviour
 
     public void DestroyOreInstances(NotificationCenter.Notification note)
     {
+        hasShowOres = false;
         if (tempOres != null)
         {
             tempOres.SetActive(false);

@@ -44,6 +44,7 @@ public class SnowClearer : MonoBehaviour
 
     public void Awake()
     {
+        nowSnowTarget = transform;
         ConfigureSnowRoad();
         UpdateSnowParticles();
     }

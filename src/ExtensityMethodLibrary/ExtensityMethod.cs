@@ -51,5 +51,19 @@ namespace ExtensityMethodLibrary
         {
             UnityEngine.Object.DestroyImmediate(target);
         }
+
+        /// <summary>
+        /// Is the point inside the box the two corners span. With check, the corners may be given in
+        /// any order; without it, cornerA holds the low values and cornerB the high ones.
+        /// </summary>
+        public static bool IsInRangeWithCheck(Vector3 point, Vector3 cornerA, Vector3 cornerB, bool check)
+        {
+            if (check)
+            {
+                return IsInRangeWithCheck(point, new Vector3(Mathf.Min(cornerA.x, cornerB.x), Mathf.Min(cornerA.y, cornerB.y), Mathf.Min(cornerA.z, cornerB.z)),
+                    new Vector3(Mathf.Max(cornerA.x, cornerB.x), Mathf.Max(cornerA.y, cornerB.y), Mathf.Max(cornerA.z, cornerB.z)), false);
+            }
+            return point.x >= cornerA.x && point.x <= cornerB.x && point.y >= cornerA.y && point.y <= cornerB.y && point.z >= cornerA.z && point.z <= cornerB.z;
+        }
     }
 }

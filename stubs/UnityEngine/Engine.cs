@@ -32,7 +32,7 @@ namespace UnityEngine
         static readonly List<Timer> invokes = new List<Timer>();
         static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
         static readonly List<Action> updaters = new List<Action>(), resetters = new List<Action>();
-        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
+        static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
         static int assetDepth, buildDepth;
         static double fixedTime;
         static bool endOfFrame;
@@ -384,25 +384,30 @@ namespace UnityEngine
 
         // ---- messages ----
 
-        static MethodInfo FindMethod(Type type, string name, bool withArg)
+        /// <summary>A message with a value (arg: its type) goes to the one-parameter method that takes it, else
+        /// to the one with none; a message without goes to the one with none, else to a one-parameter one.</summary>
+        static MethodInfo FindMethod(Type type, string name, Type arg)
         {
-            if (methods.TryGetValue((type, name, withArg), out MethodInfo found)) return found;
+            if (methods.TryGetValue((type, name, arg), out MethodInfo found)) return found;
+            int best = 0;
             for (Type t = type; t != null && found == null; t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    int n = m.GetParameters().Length;
-                    if (m.Name != name || n > 1 || m.IsGenericMethodDefinition) continue;
-                    if (found == null || (n == 1) == withArg) found = m;
+                    ParameterInfo[] ps = m.GetParameters();
+                    if (m.Name != name || ps.Length > 1 || m.IsGenericMethodDefinition) continue;
+                    int score = ps.Length == 0 ? (arg == null ? 3 : 2) : arg == null ? 2
+                        : ps[0].ParameterType.IsAssignableFrom(arg) || arg == typeof(object) && !ps[0].ParameterType.IsValueType ? 3 : 1;
+                    if (score > best) { best = score; found = m; }
                 }
             }
-            return methods[(type, name, withArg)] = found;
+            return methods[(type, name, arg)] = found;
         }
 
         /// <summary>Calls the method of that name with no parameter or with the value; an exception is logged.</summary>
         internal static object Call(MonoBehaviour mb, string name, object value = null, bool withArg = false)
         {
-            MethodInfo m = FindMethod(mb.GetType(), name, withArg);
+            MethodInfo m = FindMethod(mb.GetType(), name, withArg ? (value == null ? typeof(object) : value.GetType()) : null);
             if (m == null) return null;
             try { return m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value }); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
@@ -415,7 +420,7 @@ namespace UnityEngine
             bool received = false;
             foreach (Component c in go.components.ToArray())
             {
-                if (!(c is MonoBehaviour mb) || mb.destroyed || FindMethod(mb.GetType(), name, value != null) == null) continue;
+                if (!(c is MonoBehaviour mb) || mb.destroyed || FindMethod(mb.GetType(), name, value == null ? null : value.GetType()) == null) continue;
                 received = true;
                 Call(mb, name, value, value != null);
             }

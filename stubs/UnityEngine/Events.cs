@@ -16,6 +16,9 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) { calls.Remove(call); }
         public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (UnityAction call in calls.ToArray()) call(); }
+        /// <summary>Listeners set in the editor: none here, all are added at run time.</summary>
+        public int GetPersistentEventCount() { return 0; }
+        public Object GetPersistentTarget(int index) { return null; }
     }
 
     [Serializable]

@@ -97,5 +97,10 @@ namespace UnityEngine
             hitInfo = new RaycastHit();
             return false;
         }
+
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
+        {
+            return new RaycastHit[0];
+        }
     }
 }

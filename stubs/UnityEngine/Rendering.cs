@@ -279,6 +279,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
+        public float startSpeed = 5f;
+        public float startSize = 1f;
+        public float emissionRate = 10f;
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         /// <summary>No particles live on here: the system is alive while it plays.</summary>
