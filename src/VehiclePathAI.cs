@@ -244,16 +244,12 @@ public class VehiclePathAI : MonoBehaviour
     }
     public Vector3 GetForwardDirectionInSplineByDistance(CurvySpline path, bool backwardFlag, float distance, float defaultMaxOffsetLength = 0.2f)
     {
-        // Offsets at or below 0.02 fall back to 0.2, and the distance is capped at that offset.
+        // Offsets at or below 0.02 fall back to 0.2.
         if(defaultMaxOffsetLength <= 0.02f)
         {
             defaultMaxOffsetLength = 0.2f;
         }
-        if (distance > defaultMaxOffsetLength)
-        {
-            distance = defaultMaxOffsetLength;
-        }
-        float maxDistance = distance + path.Length;
+        float maxDistance = distance + defaultMaxOffsetLength;
         if (backwardFlag)
         {
             return (path.InterpolateByDistance(path.Length - distance) - path.InterpolateByDistance(path.Length - maxDistance)).normalized;

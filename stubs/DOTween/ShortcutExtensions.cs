@@ -69,6 +69,13 @@ namespace DG.Tweening
                 (a, b, f) => a + new Vector3(Turn(a.x, b.x), Turn(a.y, b.y), Turn(a.z, b.z)) * f, (a, b) => a + b, target);
         }
 
+        /// <summary>To the local Euler angles by the shortest way.</summary>
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
+        {
+            return DOTween.Make(() => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration,
+                (a, b, f) => a + new Vector3(Turn(a.x, b.x), Turn(a.y, b.y), Turn(a.z, b.z)) * f, (a, b) => a + b, target);
+        }
+
         static float Turn(float from, float to)
         {
             float d = (to - from) % 360f;

@@ -5,11 +5,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class LoaderSnowTests : GameTest
+/// <summary>The level and the parts that the loader's and the digger's tests build.</summary>
+public abstract class VehicleWorkTest : GameTest
 {
-    CarParkGameRule rule;
-    RCCCarControllerV2 truck, loader;
-    static readonly List<string> heard = new List<string>();
+    protected CarParkGameRule rule;
+    protected RCCCarControllerV2 truck, loader;
+    protected static readonly List<string> heard = new List<string>();
 
     class Listener : MonoBehaviour
     {
@@ -21,7 +22,7 @@ public class LoaderSnowTests : GameTest
     }
 
     /// <summary>The ingame scene's rule, UI, camera views, truck and loader, and what build adds.</summary>
-    void Level(Action build)
+    protected void Level(Action build)
     {
         heard.Clear();
         Main.Sington();
@@ -44,9 +45,9 @@ public class LoaderSnowTests : GameTest
         });
     }
 
-    static Vector3 V(float x, float y, float z) { return new Vector3(x, y, z); }
+    protected static Vector3 V(float x, float y, float z) { return new Vector3(x, y, z); }
 
-    static GameObject Child(string name, Component parent, Vector3 local)
+    protected static GameObject Child(string name, Component parent, Vector3 local)
     {
         GameObject child = new GameObject(name);
         if (parent != null) child.transform.SetParent(parent.transform, false);
@@ -54,7 +55,7 @@ public class LoaderSnowTests : GameTest
         return child;
     }
 
-    static T Item<T>(string name, Component parent, float max, bool xAxis = false) where T : JointItem
+    protected static T Item<T>(string name, Component parent, float max, bool xAxis = false) where T : JointItem
     {
         T item = Child(name, parent, Vector3.zero).AddComponent<T>();
         item.itemRoot = item.transform;
@@ -65,7 +66,7 @@ public class LoaderSnowTests : GameTest
     }
 
     /// <summary>RotationItem keeps its own root, speed and lists.</summary>
-    static RotationItem Rotation(string name, Component parent, float min, float max, float speed)
+    protected static RotationItem Rotation(string name, Component parent, float min, float max, float speed)
     {
         RotationItem item = Item<RotationItem>(name, parent, max, true);
         item.actionLimit.x = min;
@@ -76,7 +77,7 @@ public class LoaderSnowTests : GameTest
         return item;
     }
 
-    static JointItemSequenceAction Sequence(Component parent, params (JointItem item, float percent)[] steps)
+    protected static JointItemSequenceAction Sequence(Component parent, params (JointItem item, float percent)[] steps)
     {
         JointItemSequenceAction sequence = parent.gameObject.AddComponent<JointItemSequenceAction>();
         foreach (var step in steps)
@@ -87,12 +88,12 @@ public class LoaderSnowTests : GameTest
         return sequence;
     }
 
-    static AiPointCondition Condition(bool backward)
+    protected static AiPointCondition Condition(bool backward)
     {
         return new AiPointCondition { backwardEnable = backward, maxMotorInput = 0.3f, speedDownDistacne = 4, brakeDistacne = 2, stopMaxSpeed = 1.5f };
     }
 
-    static SnowClearer Clearer(RCCCarControllerV2 car, CarParkGameRule rule)
+    protected static SnowClearer Clearer(RCCCarControllerV2 car, CarParkGameRule rule)
     {
         SnowClearer clearer = car.gameObject.AddComponent<SnowClearer>();
         car.gameObject.AddComponent<NowGoods>();
@@ -111,12 +112,16 @@ public class LoaderSnowTests : GameTest
         return clearer;
     }
 
-    static void Enter(Component trigger, Component other) { trigger.gameObject.SendMessage("OnTriggerEnter", other.GetComponent<Collider>()); }
+    protected static void Enter(Component trigger, Component other) { trigger.gameObject.SendMessage("OnTriggerEnter", other.GetComponent<Collider>()); }
 
-    static void Post(string name) { NotificationCenter.DefaultCenter.PostNotification(null, name); }
+    protected static void Post(string name) { NotificationCenter.DefaultCenter.PostNotification(null, name); }
 
-    static void StepUntil(Func<bool> done) { for (int i = 0; i < 3000 && !done(); i++) Engine.Frame(); }
+    protected static void StepUntil(Func<bool> done) { for (int i = 0; i < 3000 && !done(); i++) Engine.Frame(); }
 
+}
+
+public class LoaderSnowTests : VehicleWorkTest
+{
     [Fact]
     public void TheLoaderLoadsAndUnloadsByItself()
     {
