@@ -1,6 +1,6 @@
 // Stand-in for the engine's physics: colliders and rigidbodies keep their values as plain state; there
 // is no simulation. Whoever plays the engine delivers contacts (OnTriggerEnter, OnCollisionEnter, ...)
-// by message. Raycasts find nothing.
+// by message. Raycasts and linecasts find nothing.
 namespace UnityEngine
 {
     public class Collider : Component
@@ -93,6 +93,12 @@ namespace UnityEngine
     public static class Physics
     {
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = new RaycastHit();
+            return false;
+        }
+
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo)
         {
             hitInfo = new RaycastHit();
             return false;

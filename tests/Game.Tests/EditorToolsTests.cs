@@ -304,6 +304,30 @@ public class EditorToolsTests : GameTest
     }
 
     [Fact]
+    public void ManyPosSavesTheLevelsPositionsAndPutsThemBack()
+    {
+        Transform[] points = { Make("StartFinalPointLoad", null).transform, Make("EndFinalPointLoad", null).transform,
+            Make("belt", null, typeof(TransmissionControl)).transform, Make("heap", null, typeof(StartPointStockHeap)).transform,
+            Make("CarPositionCube", null).transform };
+        for (int i = 0; i < points.Length; i++)
+        {
+            points[i].position = new Vector3(i + 1, 2, 3);
+            points[i].eulerAngles = new Vector3(0, 10 * i, 0);
+        }
+        ManyPos many = new GameObject("ManyPos").AddComponent<ManyPos>();
+        many.Save();
+
+        foreach (Transform t in points) t.position = t.eulerAngles = Vector3.zero;
+        many.Load();
+        for (int i = 0; i < points.Length; i++)
+        {
+            Near(new Vector3(i + 1, 2, 3), points[i].position);
+            Near(new Vector3(0, 10 * i, 0), points[i].eulerAngles);
+        }
+        Assert.False(points[4].gameObject.activeSelf);
+    }
+
+    [Fact]
     public void DemoSceneSpawnsEnemiesALaserBlowsOneUpAndThePlayerComesBack()
     {
         GameObject enemy = Engine.RegisterPrefab("Enemy", () =>
