@@ -2,8 +2,9 @@
 // child control points (CurvySplineSegment components, in child order), a Catmull-Rom curve with one
 // segment between each point and the next, in world space. TF runs 0..1 over the whole spline, a
 // segment's share each; lengths come from samples along each segment, so a distance is turned into a TF
-// through them. When a control point has moved, the spline refreshes before it answers, as Curvy's own
-// update does.
+// through them. Extrusion points are given in the spline's local space, which ToWorldPosition turns back
+// into world space. When a control point has moved, the spline refreshes before it answers, as Curvy's
+// own update does.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -132,6 +133,33 @@ namespace FluffyUnderware.Curvy
         public Vector3 InterpolateByDistance(float distance)
         {
             return Interpolate(DistanceToTF(distance));
+        }
+
+        /// <summary>The control point that starts the segment at tf.</summary>
+        public CurvySplineSegment TFToSegment(float tf)
+        {
+            Check();
+            if (points.Count < 2)
+                return points.Count == 1 ? points[0] : null;
+            int segment;
+            LocalF(tf, out segment);
+            return points[segment];
+        }
+
+        /// <summary>The point at tf moved radius away from the curve, at angle degrees around its tangent
+        /// from the side that faces up, in the spline's local space (as Curvy gives it).</summary>
+        public Vector3 GetExtrusionPoint(float tf, float radius, float angle)
+        {
+            Vector3 tangent = GetTangent(tf);
+            Vector3 up = Vector3.Cross(tangent, Vector3.Cross(Vector3.up, tangent)).normalized;
+            Vector3 point = Interpolate(tf) + Quaternion.AngleAxis(angle, tangent) * up * radius;
+            return transform.InverseTransformPoint(point);
+        }
+
+        /// <summary>A point in the spline's local space, in world space.</summary>
+        public Vector3 ToWorldPosition(Vector3 localPosition)
+        {
+            return transform.TransformPoint(localPosition);
         }
 
         /// <summary>The length of the segment that starts at the control point of this index.</summary>

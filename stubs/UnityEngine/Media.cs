@@ -1,5 +1,5 @@
 // Stand-in for the engine's audio and animation: plain state (isPlaying after Play, the state name
-// after Play or CrossFade, the IK goals and hints set).
+// after Play or CrossFade and the normalized time Play starts it at, the IK goals and hints set).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,7 +28,10 @@ namespace UnityEngine
         public float speed = 1f;
         public string state { get; private set; }
 
+        public float normalizedTime { get; private set; }
+
         public void Play(string stateName) { state = stateName; }
+        public void Play(string stateName, int layer, float normalizedTime) { state = stateName; this.normalizedTime = normalizedTime; }
         public void CrossFade(string stateName, float transitionDuration) { state = stateName; }
 
         // The IK pass's goals and hints, as the last calls set them.

@@ -42,6 +42,9 @@ namespace UnityEngine
         public Vector3 centerOfMass;
         public bool freezeRotation;
         public RigidbodyConstraints constraints;
+
+        /// <summary>A sleeping body is at rest until something wakes it.</summary>
+        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
     }
 
     public class Collision
@@ -96,6 +99,17 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             return false;
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+        {
+            return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, ~0);
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
+        {
+            RaycastHit hitInfo;
+            return Raycast(origin, direction, out hitInfo, maxDistance, layerMask);
         }
 
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo)
