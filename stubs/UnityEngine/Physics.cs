@@ -36,9 +36,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public Vector3 angularVelocity;
-        public bool isKinematic;
-        public bool useGravity = true;
-        public float mass = 1f;
         public Vector3 centerOfMass;
         public bool freezeRotation;
         public RigidbodyConstraints constraints;
@@ -50,7 +47,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider;
-        public Vector3 relativeVelocity;
 
         public Collision(Collider collider) { this.collider = collider; }
 

@@ -203,8 +203,8 @@ namespace UnityEngine
         {
             int w = RenderTexture.active != null ? RenderTexture.active.width : Screen.width;
             int h = RenderTexture.active != null ? RenderTexture.active.height : Screen.height;
-            for (int y = (int)source.y; y < (int)source.yMax && y < h; y++)
-                for (int x = (int)source.x; x < (int)source.xMax && x < w; x++)
+            for (int y = (int)source.y; y < (int)(source.y + source.height) && y < h; y++)
+                for (int x = (int)source.x; x < (int)(source.x + source.width) && x < w; x++)
                     SetPixel(destX + x - (int)source.x, destY + y - (int)source.y, Color.black);
         }
 
@@ -290,7 +290,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
         public float farClipPlane = 1000f;
         public float[] layerCullDistances = new float[32];
         public RenderTexture targetTexture;

@@ -135,7 +135,6 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public Font font;
-        public int fontSize = 14;
     }
 
     public class Selectable : EventSystems.UIBehaviour
@@ -159,34 +158,23 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public class SliderEvent : Events.UnityEvent<float> { }
-        public SliderEvent onValueChanged = new SliderEvent();
         public float value;
-        public float minValue;
         public float maxValue = 1f;
     }
 
     public class Scrollbar : Selectable
     {
         public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
-        public class ScrollEvent : Events.UnityEvent<float> { }
-        public ScrollEvent onValueChanged = new ScrollEvent();
         public float value;
         public float size;
         public Direction direction;
         public RectTransform handleRect;
     }
 
-    public class ScrollRect : EventSystems.UIBehaviour
-    {
-        public RectTransform content;
-        public float horizontalNormalizedPosition;
-    }
+    public class ScrollRect : EventSystems.UIBehaviour { }
 
     public class LayoutElement : EventSystems.UIBehaviour
     {
-        public float preferredWidth;
-        public float preferredHeight;
         public float minWidth;
     }
 }
