@@ -396,12 +396,24 @@ namespace UnityEngine
                 {
                     ParameterInfo[] ps = m.GetParameters();
                     if (m.Name != name || ps.Length > 1 || m.IsGenericMethodDefinition) continue;
-                    int score = ps.Length == 0 ? (arg == null ? 3 : 2) : arg == null ? 2
-                        : ps[0].ParameterType.IsAssignableFrom(arg) || arg == typeof(object) && !ps[0].ParameterType.IsValueType ? 3 : 1;
-                    if (score > best) { best = score; found = m; }
+                    int fit = Fit(ps.Length == 0 ? null : ps[0].ParameterType, arg);
+                    if (fit > best)
+                    {
+                        best = fit;
+                        found = m;
+                    }
                 }
             }
             return methods[(type, name, arg)] = found;
+        }
+
+        /// <summary>3: the best fit; 2: a fit with the value dropped or defaulted; 1: a parameter of another type.</summary>
+        static int Fit(Type parameter, Type arg)
+        {
+            if (parameter == null) return arg == null ? 3 : 2;
+            if (arg == null) return 2;
+            bool takes = parameter.IsAssignableFrom(arg) || (arg == typeof(object) && !parameter.IsValueType);
+            return takes ? 3 : 1;
         }
 
         /// <summary>Calls the method of that name with no parameter or with the value; an exception is logged.</summary>
