@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using eeGames.Widget;
 using GameDataEditor;
 using UnityEngine;
@@ -11,27 +10,6 @@ using Object = UnityEngine.Object;
 
 public class AdsAndPurchasesTests : GameTest
 {
-    /// <summary>
-    /// A UI object; each of its empty public Text, Image, Button and GameObject fields gets a child of that
-    /// name, as the scene would wire it.
-    /// </summary>
-    static T Ui<T>(string name, Component parent = null) where T : Component
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        if (parent != null) go.transform.SetParent(parent.transform);
-        T c = go.GetComponent<T>() ?? go.AddComponent<T>();
-        foreach (FieldInfo f in typeof(T).GetFields())
-        {
-            if (f.GetValue(c) != null) continue;
-            if (f.FieldType == typeof(GameObject)) f.SetValue(c, Go(f.Name, c));
-            else if (f.FieldType == typeof(Text) || f.FieldType == typeof(Image) || f.FieldType == typeof(Button))
-                f.SetValue(c, Go(f.Name, c).AddComponent(f.FieldType));
-        }
-        return c;
-    }
-
-    static GameObject Go(string name, Component parent) { return Ui<RectTransform>(name, parent).gameObject; }
-
     static int Count(string log) { return Engine.Logs.FindAll(l => l.Contains(log)).Count; }
 
     /// <summary>The "Dialog" prefab and the "FWindow" it opens under, as the scene and its assets hold them.</summary>

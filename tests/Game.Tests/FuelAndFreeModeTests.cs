@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -9,22 +8,6 @@ using Object = UnityEngine.Object;
 
 public class FuelAndFreeModeTests : GameTest
 {
-    /// <summary>A UI object; each of its empty public Text, Image and GameObject fields gets a child of that name.</summary>
-    static T Ui<T>(string name, Component parent = null) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform);
-        T c = go.AddComponent<T>();
-        foreach (FieldInfo f in typeof(T).GetFields())
-        {
-            if (f.GetValue(c) != null || (f.FieldType != typeof(GameObject) && f.FieldType != typeof(Text) && f.FieldType != typeof(Image))) continue;
-            GameObject child = new GameObject(f.Name);
-            child.transform.SetParent(go.transform);
-            f.SetValue(c, f.FieldType == typeof(GameObject) ? child : (object)child.AddComponent(f.FieldType));
-        }
-        return c;
-    }
-
     /// <summary>A time stamp on the fuel's scale (day of year × 86400 + seconds of the day), seconds from now.</summary>
     static string Stamp(double seconds)
     {

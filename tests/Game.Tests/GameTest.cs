@@ -1,5 +1,7 @@
 using System;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,6 +18,27 @@ public abstract class GameTest : IDisposable
     {
         Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
     }
+
+    /// <summary>
+    /// A UI object; each of its empty public Text, Image, Button and GameObject fields gets a child of that
+    /// name, as the scene would wire it.
+    /// </summary>
+    protected static T Ui<T>(string name, Component parent = null) where T : Component
+    {
+        GameObject go = new GameObject(name, typeof(RectTransform));
+        if (parent != null) go.transform.SetParent(parent.transform, false);
+        T c = go.GetComponent<T>() ?? go.AddComponent<T>();
+        foreach (FieldInfo f in typeof(T).GetFields())
+        {
+            if (f.GetValue(c) != null) continue;
+            if (f.FieldType == typeof(GameObject)) f.SetValue(c, Go(f.Name, c));
+            else if (f.FieldType == typeof(Text) || f.FieldType == typeof(Image) || f.FieldType == typeof(Button))
+                f.SetValue(c, Go(f.Name, c).AddComponent(f.FieldType));
+        }
+        return c;
+    }
+
+    protected static GameObject Go(string name, Component parent) { return Ui<RectTransform>(name, parent).gameObject; }
 
     protected static void Near(Vector3 expected, Vector3 actual)
     {

@@ -7,7 +7,8 @@ using Xunit;
 
 public class GarageLevelSelectTests : GameTest
 {
-    static T Ui<T>(string name, Component parent = null) where T : Component
+    /// <summary>A plain UI object: the garage tests wire its fields themselves.</summary>
+    new static T Ui<T>(string name, Component parent = null) where T : Component
     {
         GameObject go = new GameObject(name, typeof(RectTransform));
         if (parent != null) go.transform.SetParent(parent.transform, false);

@@ -12,13 +12,6 @@ public class ScreenshotTests : GameTest
 
     static string Folder { get { return Path.Combine(Application.persistentDataPath, Application.productName); } }
 
-    static T Ui<T>(string name, Transform parent) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        go.AddComponent<RectTransform>().SetParent(parent, false);
-        return go.AddComponent<T>();
-    }
-
     static MobileScreenshotElement Element(string name, Transform parent)
     {
         Image image = Ui<Image>(name, parent);
