@@ -141,9 +141,9 @@ public class SnowClearer : MonoBehaviour
 
             if (userCar.speed > clearingSpeed)
             {
-                // Above clearingSpeed the velocity is cut to a third of it, keeping its direction.
-                // With 10 that is about 3.3.
-                userCar.Rigidbody.velocity = userCar.Rigidbody.velocity.normalized * clearingSpeed / 3;
+                // Above clearingSpeed (km/h) the velocity (m/s) is held at clearingSpeed, keeping its direction.
+                // With 10 that is about 2.8.
+                userCar.Rigidbody.velocity = userCar.Rigidbody.velocity.normalized * clearingSpeed / 3.6f;
             }
         }
         else

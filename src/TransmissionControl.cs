@@ -43,6 +43,7 @@ public class TransmissionControl : MonoBehaviour
             inMoving = true;
             hasTransmit = true;
             transmissionCamera.gameObject.SetActive(true);
+            CarParkGameRule.single.userCar.canControl = false;
         }
     }
 	public void StopTransmit()

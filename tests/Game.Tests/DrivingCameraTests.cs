@@ -192,21 +192,27 @@ public class DrivingCameraTests : GameTest
         Listener listener = new GameObject("Listener").AddComponent<Listener>();
         NotificationCenter.DefaultCenter.AddObserver(listener, "RideCar");
         NotificationCenter.DefaultCenter.AddObserver(listener, "UnRideCar");
-        VehicleController car = new GameObject("Car").AddComponent<VehicleController>();
-        VehicleController loader = new GameObject("Loader").AddComponent<VehicleController>();
+        RCCCarControllerV2 bus = new GameObject("Bus").AddComponent<RCCCarControllerV2>();
+        VehicleController car = bus.gameObject.AddComponent<VehicleController>();
+        VehicleController loader = new GameObject("Loader").AddComponent<RCCCarControllerV2>().gameObject.AddComponent<VehicleController>();
+        car.isCanUse = loader.isCanUse = false;
         new GameObject("Ride").AddComponent<RideTriger>().car = car.gameObject;
         new GameObject("GoUp").AddComponent<GoUpTriger>().car = loader.gameObject;
+        Engine.SetAxis("Vertical", 1);
 
         Tap(KeyCode.V);
         Assert.Equal(2, Engine.Logs.FindAll(l => l == "Log: MasterAudio: play Ride").Count);
         Assert.False(car.isCanUse);
-        Engine.Step(1f);
+        Assert.Equal(Vector3.zero, bus.transform.position);
+        Engine.Step(2f);
         Assert.True(car.isCanUse && loader.isCanUse);
+        Assert.True(bus.speed > 5);
         Assert.Equal("in Ride (RideTriger),in GoUp (GoUpTriger),", listener.got);
 
         Tap(KeyCode.C);
-        Engine.Step(1f);
+        Engine.Step(4f);
         Assert.False(car.isCanUse || loader.isCanUse);
+        Assert.Equal(0, bus.speed);
         Assert.Equal("in Ride (RideTriger),in GoUp (GoUpTriger),out Ride (RideTriger),out GoUp (GoUpTriger),", listener.got);
     }
 

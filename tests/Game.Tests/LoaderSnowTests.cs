@@ -288,7 +288,7 @@ public class LoaderSnowTests : VehicleWorkTest
         Near((hydraulic.itemSupportTarget.position - hydraulic.transform.position).normalized, hydraulic.transform.forward);
         Assert.True(hydraulic.transform.forward.y < -0.2f);
         Assert.True(clearer.playParticlesFlag && clearer.particles[0].gameObject.activeSelf && clearer.runPartical.gameObject.activeSelf);
-        Assert.InRange(loader.speed, 5, 15);
+        Assert.InRange(loader.speed, 9, clearer.clearingSpeed + 0.01f);
         RCCSkidmarks track = clearer.snowRoadSkidmarks;
         Assert.InRange(track.marks.Count, 10, 14);
         Assert.True(track.marks[0].lastIndex == -1 && track.marks[5].lastIndex == 4);
@@ -307,9 +307,12 @@ public class LoaderSnowTests : VehicleWorkTest
         Enter(cube, new GameObject("Cube 1").AddComponent<BoxCollider>());
         Enter(cube, new GameObject("Cube 2").AddComponent<BoxCollider>());
         Assert.Equal(new[] { "LoaderBeginStone", "LoaderBeginStone" }, heard);
+        Engine.SetAxis("Vertical", 0);
         Engine.Step(2.1f);
         Assert.NotNull(GameObject.Find("LevelTip1_3(Clone)"));
+        Assert.Equal(0, loader.speed);
 
+        Engine.SetAxis("Vertical", 1);
         auto.GoUp();
         Engine.Step(3.1f);
         Assert.Equal(0, auto.crankRotationItems[0].GetCurrentValue());

@@ -97,6 +97,8 @@ public class ParkingConveyorTests : GameTest
         Assert.False(belt.inMoving);
         Stand(point, 0.1f);
         Assert.True(belt.inMoving && belt.transmissionCamera.gameObject.activeSelf && !point.isActive);
+        Engine.SetAxis("Vertical", 1);
+        Vector3 parked = truck.transform.position;
         GameObject[] sent = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
@@ -112,11 +114,12 @@ public class ParkingConveyorTests : GameTest
         }
         Engine.Frame();
         Assert.Null(belt.movingGameObject);
+        Assert.Equal(parked, truck.transform.position);
         float offset = belt.belt.mainTextureOffset.x;
         Engine.Step(1.1f);
         Assert.False(belt.inMoving || belt.transmissionCamera.gameObject.activeSelf);
         Assert.InRange(belt.belt.mainTextureOffset.x - offset, 0.01f, 0.5f);
-        Assert.True(sent.All(g => g == null) && truck.canControl);
+        Assert.True(sent.All(g => g == null) && truck.canControl && truck.transform.position.z > parked.z);
         Assert.True(load.goods.All(g => g.gameObject.activeSelf && g.parent == null));
 
         Assert.Equal(0, load.totleGoods);
