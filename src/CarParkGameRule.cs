@@ -6,8 +6,9 @@ using GameDataEditor;
 /// <summary>
 /// The level rule of the ingame scene. It plays the user's current level: it inits every step of the
 /// mission chain and starts the first, counts the level's time down, gives control to one vehicle at a
-/// time, wins the level on the "MissionComplete" notification and fails it when the car dies or the time
-/// runs out.
+/// time, wins the level on the "MissionComplete" notification and fails it when the time runs out. A dead
+/// truck goes back to the recorded place and the level goes on. Each frame the level's arrows point at
+/// the main target nearest the vehicle under control.
 /// </summary>
 public class CarParkGameRule : MonoBehaviour
 {
@@ -21,6 +22,8 @@ public class CarParkGameRule : MonoBehaviour
     public InGameUICtrl uiCtrl;
     public FollowCamera followCamera;
     public InGameMission ingameMission;
+    public Arrow arrow;
+    public MissionArrow missionArrow;
     /// <summary>
     /// The mission chain, in order.
     /// </summary>
@@ -44,6 +47,7 @@ public class CarParkGameRule : MonoBehaviour
     public float dumpTruckPitAreaClearDuration = 2f;
 
     private GDELevelDataData levelData;
+    private RCCCarControllerV2 controlCar;
 
     void Awake()
     {
@@ -73,6 +77,15 @@ public class CarParkGameRule : MonoBehaviour
 
     void Update()
     {
+        Transform target = ingameMission.GetNearestTarget(controlCar.transform, false);
+        if (arrow != null)
+        {
+            arrow.target = target;
+        }
+        if (missionArrow != null)
+        {
+            missionArrow.lookTarget = target;
+        }
         if (isGameOver)
         {
             return;
@@ -141,9 +154,18 @@ public class CarParkGameRule : MonoBehaviour
         uiCtrl.winPanel.SetActive(true);
     }
 
+    /// <summary>
+    /// A dead zone's contact: the truck goes back to the recorded pose and the level goes on.
+    /// </summary>
     public void CarDead()
     {
-        GameFail();
+        if (isGameOver)
+        {
+            return;
+        }
+        userCar.transform.position = resetPosition;
+        userCar.transform.eulerAngles = resetAngle;
+        userCar.Rigidbody.velocity = Vector3.zero;
     }
 
     void GameFail()
@@ -155,19 +177,6 @@ public class CarParkGameRule : MonoBehaviour
         isGameOver = true;
         userCar.canControl = false;
         uiCtrl.failPanel.SetActive(true);
-    }
-
-    /// <summary>
-    /// The fail panel's button: the truck goes back to the recorded pose and the level goes on.
-    /// </summary>
-    public void Respawn()
-    {
-        userCar.transform.position = resetPosition;
-        userCar.transform.eulerAngles = resetAngle;
-        userCar.Rigidbody.velocity = Vector3.zero;
-        uiCtrl.failPanel.SetActive(false);
-        isGameOver = false;
-        ChangeToTruck();
     }
 
     public void ChangeToTruck()
@@ -187,6 +196,7 @@ public class CarParkGameRule : MonoBehaviour
 
     void GiveControl(RCCCarControllerV2 car)
     {
+        controlCar = car;
         userCar.canControl = userCar == car;
         if (userLoader != null)
         {
@@ -197,6 +207,11 @@ public class CarParkGameRule : MonoBehaviour
             userDigger.canControl = userDigger == car;
         }
         followCamera.ChangeTarget(car.transform);
+        if (arrow != null)
+        {
+            arrow.followtarget = car.transform;
+            arrow.isloaderTarget = car == userLoader;
+        }
     }
 
     /// <summary>

@@ -198,10 +198,11 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void DeadZonesAndTheCountdownFailTheLevel()
+    public void ADeadTruckGoesBackToItsRecordedPlaceAndOnlyTheCountdownFails()
     {
         DeadZone zone = null, deep = null;
         RecordPosition record = null;
+        EndTriger end = null;
         Transform dumpCube = null;
         Play(() =>
         {
@@ -211,29 +212,42 @@ public class LevelPlayTests : GameTest
             dumpCube = Car("Dump1", new Vector3(0, 0, -10)).transform.Find("ParkCube");
             record = new GameObject("Record").AddComponent<RecordPosition>();
             record.transform.position = new Vector3(0, 0, 20);
+            end = new GameObject("End").AddComponent<EndTriger>();
         });
+        Engine.SetAxis("Vertical", 1);
         Engine.Frame();
         truck.transform.eulerAngles = new Vector3(0, 45, 0);
         record.RecordPos(truck.transform);
+        Engine.Step(2f);
         Enter(zone, dumpCube);
-        Assert.False(rule.isGameOver);
+        Assert.True(truck.transform.position.z > 2);
         Enter(zone, cube);
-        Assert.True(rule.isGameOver && rule.uiCtrl.failPanel.activeSelf && !truck.canControl);
-
-        rule.Respawn();
         Near(new Vector3(0, 2, 20), truck.transform.position);
         Assert.Equal(45, truck.transform.eulerAngles.y, 3);
-        Assert.True(truck.canControl && !rule.uiCtrl.failPanel.activeSelf);
+        Assert.Equal(Vector3.zero, truck.Rigidbody.velocity);
+        Engine.Step(1f);
+        Exit(zone, cube);
+        Near(new Vector3(0, 2, 20), truck.transform.position);
+        Assert.True(truck.canControl && !rule.isGameOver && !rule.uiCtrl.failPanel.activeSelf);
+        Engine.Step(1f);
         Enter(deep, dumpCube);
-        Assert.True(rule.isGameOver);
+        Near(new Vector3(0, 2, 20), truck.transform.position);
+        Engine.Step(2f);
+        Enter(end, truck.transform);
+        Assert.True(rule.isGameOver && rule.uiCtrl.winPanel.activeSelf && !rule.uiCtrl.failPanel.activeSelf);
+        Vector3 won = truck.transform.position;
+        Assert.True(won.z > 22);
+        Enter(deep, cube);
+        Near(won, truck.transform.position);
 
-        rule.Respawn();
-        Engine.Step(118f);
+        Main.Sington().GetUserData().nowlevel = 2;
+        Play(() => { });
+        Engine.Step(119.9f);
         Assert.False(rule.isGameOver);
-        Engine.Step(2.1f);
-        Assert.True(rule.isGameOver && rule.uiCtrl.failPanel.activeSelf);
+        Engine.Step(0.2f);
+        Assert.True(rule.isGameOver && rule.uiCtrl.failPanel.activeSelf && !truck.canControl);
         Assert.Equal(0, rule.time);
-        Assert.False(Main.Sington().GetNowLevelData(2).isunlcok);
+        Assert.False(Main.Sington().GetNowLevelData(3).isunlcok);
     }
 
     [Fact]

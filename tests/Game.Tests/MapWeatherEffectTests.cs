@@ -119,37 +119,68 @@ public class MapWeatherEffectTests : GameTest
         Near(new Vector3(-20, 0, 0), goal.inMiniMapUI.transform.position);
     }
 
-    [Fact]
-    public void ArrowsPointAtTheirTargetsAndHideWhenNear()
+    static GuidePointNode Guide(CarParkGameRule rule, float x, float z)
     {
-        Transform truck = new GameObject("Truck").transform;
-        Transform goal = new GameObject("Goal").transform;
-        goal.position = new Vector3(100, 0, 0);
+        GuidePointNode guide = new GameObject("Guide").AddComponent<GuidePointNode>();
+        guide.transform.position = new Vector3(x, 0, z);
+        guide.view = new GameObject("GuideView");
+        rule.missionNodes.Add(guide);
+        return guide;
+    }
+
+    [Fact]
+    public void TheLevelsArrowsPointAtTheNearestMissionTargetAndHideWhenNear()
+    {
+        Main.Sington();
+        CarParkGameRule rule = null;
+        GuidePointNode first = null, second = null;
         MissionArrow mission = null;
         Arrow arrow = null;
         Engine.Build(() =>
         {
-            mission = new GameObject("MissionArrow").AddComponent<MissionArrow>();
-            mission.target = truck;
-            mission.lookTarget = goal;
-            arrow = new GameObject("Arrow").AddComponent<Arrow>();
-            arrow.transform.SetParent(truck);
-            arrow.target = goal;
-            arrow.followtarget = truck;
+            GameObject g = new GameObject("GameRule");
+            rule = g.AddComponent<CarParkGameRule>();
+            rule.ingameMission = g.AddComponent<InGameMission>();
+            rule.followCamera = new GameObject("Camera").AddComponent<FollowCamera>();
+            rule.userCar = new GameObject("Truck").AddComponent<RCCCarControllerV2>();
+            new GameObject("ParkCube").AddComponent<BoxCollider>().transform.SetParent(rule.userCar.transform);
+            rule.userLoader = new GameObject("Loader").AddComponent<RCCCarControllerV2>();
+            rule.userLoader.transform.position = new Vector3(0, 0, -50);
+            first = Guide(rule, 100, 0);
+            ChangeVehicle toLoader = new GameObject("ToLoader").AddComponent<ChangeVehicle>();
+            toLoader.isLoader = true;
+            rule.missionNodes.Add(toLoader);
+            second = Guide(rule, 0, 100);
+            mission = rule.missionArrow = new GameObject("MissionArrow").AddComponent<MissionArrow>();
+            mission.target = rule.userCar.transform;
+            arrow = rule.arrow = new GameObject("Arrow").AddComponent<Arrow>();
+            arrow.transform.SetParent(rule.userCar.transform);
             arrow.offset = new Vector3(0, 3, 0);
+            arrow.loaderOffset = new Vector3(0, 5, 0);
         });
         Assert.Null(arrow.transform.parent);
         Engine.Step(0.04f);
+        Assert.Same(first.transform, arrow.target);
         Near(Vector3.right, mission.transform.forward);
         Near(new Vector3(0, 90, 20), mission.transform.eulerAngles);
         Near(Vector3.right, arrow.transform.forward);
         Near(new Vector3(0, 3, 0), arrow.transform.position);
         Near(Vector3.one, arrow.transform.localScale);
 
-        truck.position = new Vector3(95, 0, 0);
+        rule.userCar.transform.position = new Vector3(95, 0, 0);
         Engine.Frame();
         Near(Vector3.zero, mission.transform.localScale);
         Near(Vector3.zero, arrow.transform.localScale);
+        first.SendMessage("OnTriggerEnter", rule.userCar.GetComponentInChildren<BoxCollider>());
+        Engine.Frame();
+        Assert.Null(arrow.target);
+        Engine.Step(1.1f);
+        Assert.Same(second.transform, arrow.target);
+        Assert.Same(second.transform, mission.lookTarget);
+        Assert.True(arrow.isloaderTarget);
+        Near(new Vector3(0, 5, -50), arrow.transform.position);
+        Near(Vector3.forward, arrow.transform.forward);
+        Near(Vector3.one, arrow.transform.localScale);
     }
 
     [Fact]
