@@ -17,6 +17,7 @@ public class ButtonSoundOnClick : MonoBehaviour ,UnityEngine.EventSystems.IPoint
 
 	public void OnPointerDown(UnityEngine.EventSystems.PointerEventData eventData)
 	{
+		source.Play ();
 	}
 
 

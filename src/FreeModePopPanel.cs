@@ -56,6 +56,18 @@ public class FreeModePopPanel : SDKComponent
 
     public void FreshStarNumber()
     {
+        int unlockStars = Main.Sington().GetUserData().FreeModeUnockStarNumber;
+        int nowStars = ModeInfo.GetSington().NowStarNumber();
+
+        destStar.text = unlockStars.ToString();
+        destStar2.text = unlockStars.ToString();
+        destStar3.text = unlockStars.ToString();
+        nowStar.text = nowStars.ToString();
+        nowStar2.text = nowStars.ToString();
+        ProsessSliderImage.fillAmount = (float)nowStars / unlockStars;
+
+        priceText.text = freeModePrice;
+        freeModeFriceText.text = freeModePrice;
     }
 
     public void OnRealMoneyBuy()

@@ -14,12 +14,15 @@ public class LoadAD : MonoBehaviour {
         {
             if (ChangeScene.lastSceneName == loadAdSceneNames[i])
             {
+                SDKManager.Instance().ShowInterstitialAds(SDKManager.InterstitialAdsType.InterstitialHouseAd);
+                return;
             }
         }
 
 
         if (ChangeScene.lastSceneName == "LevelSelect" && Loading.loadName == "ingame")
         {
+            SDKManager.Instance().ShowInterstitialAds(SDKManager.InterstitialAdsType.InterstitialHouseAd);
         }
 
 

@@ -99,6 +99,7 @@ public class RewardWatchAdButtonItem : SDKComponent {
     /// </summary>
     public void OnClickNoAvailableVideo()
     {
+        InfoWindowsCtrl.AddInfo(gameObject, "Please check your internet connection", string.Empty, true, string.Empty);
     }
 
     /// <summary>

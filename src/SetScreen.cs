@@ -111,6 +111,7 @@ public class SetScreen : MonoBehaviour
                 scaleWidth = scaleWidth - 1;
             }
             Debug.Log("SetMobileResolutionScale:" + scaleWidth + ":" + scaleHeight);
+            Screen.SetResolution(scaleWidth, scaleHeight, true);
 		}
 	}
 	
@@ -119,6 +120,7 @@ public class SetScreen : MonoBehaviour
 	/// </summary>
 	public void SetDesignResolutionScale()	
 	{
+		Screen.SetResolution(designedWidth, designedHight, true);
 	}
 
 	/// <summary>

@@ -152,6 +152,8 @@ namespace UnityEngine
             Logs.Clear();
             Errors.Clear();
             Application.loadedLevelName = "";
+            Screen.width = 1280;
+            Screen.height = 720;
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "persistentDataPath-" + Environment.ProcessId);
             if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
             Random.InitState(0);

@@ -73,13 +73,15 @@ namespace UnityEngine
         public const int SystemSetting = -2;
     }
 
-    /// <summary>A phone's screen in landscape; it shows nothing.</summary>
+    /// <summary>A phone's screen in landscape; it shows nothing. SetResolution sets its size.</summary>
     public static class Screen
     {
-        public static int width { get { return 1280; } }
-        public static int height { get { return 720; } }
+        public static int width { get; internal set; } = 1280;
+        public static int height { get; internal set; } = 720;
         public static int sleepTimeout = SleepTimeout.SystemSetting;
         public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+
+        public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
     }
 
     public enum RuntimePlatform { LinuxPlayer, Android }

@@ -421,6 +421,7 @@ public class AdsAndPurchasesTests : GameTest
         SDKManager.Instance().rewardAdReady = false;
         Engine.Frame();
         Assert.True(item.adStateNoAvailableText.gameObject.activeSelf);
+        item.showNoVailableAdDialog = false;
         item.OnClickWatchVideo();
         Assert.Equal(new[] { "finished", "no ad" }, calls);
         Assert.Null(Object.FindObjectOfType<InfoWindowsCtrl>());

@@ -113,6 +113,14 @@ public class DailyBonusTests : GameTest
         Assert.True(Day(2).ADRewardShow.activeSelf);
         Near(Vector3.zero, control.getRewardButton.transform.localScale);
 
+        new GameObject("FWindow", typeof(RectTransform));
+        Engine.RegisterPrefab("Dialog", () => Ui<InfoWindowsCtrl>("Dialog").gameObject);
+        SDKManager.Instance().rewardAdReady = false;
+        Engine.Frame();
+        control.watchAdToGetMoreReward.OnClickWatchVideo();
+        Assert.Equal("Please check your internet connection", Object.FindObjectOfType<InfoWindowsCtrl>().info.text);
+        SDKManager.Instance().rewardAdReady = true;
+        Engine.Frame();
         control.watchAdToGetMoreReward.OnClickWatchVideo();
         Engine.Step(2.1f);
         Assert.Equal(1200, Money());

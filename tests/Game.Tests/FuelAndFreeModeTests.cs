@@ -183,6 +183,10 @@ public class FuelAndFreeModeTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("IsFreeMode", -1));
         Assert.Equal("60", lockInfo.destStarNumber[0].text);
         Assert.Equal("57", lockInfo.nowStarNumber[0].text);
+        Assert.Equal("60", pop.destStar3.text);
+        Assert.Equal("57", pop.nowStar2.text);
+        Assert.Equal(0.95f, pop.ProsessSliderImage.fillAmount, 4);
+        Assert.Equal("$3.99", pop.freeModeFriceText.text);
         Assert.True(lockInfo.freeModeObj[0].activeSelf);
         Assert.False(lockInfo.tip.activeSelf);
         Assert.True(pop.LockFreemodeImage.activeSelf);

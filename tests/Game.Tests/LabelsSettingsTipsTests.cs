@@ -259,6 +259,11 @@ public class LabelsSettingsTipsTests : GameTest
         Engine.Frame();
         Assert.Same(click.click, setting.GetComponent<AudioSource>().clip);
         Assert.False(setting.GetComponent<AudioSource>().loop);
+        click.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        Assert.True(setting.GetComponent<AudioSource>().isPlaying);
+        setting.GetComponent<AudioSource>().Stop();
+        click.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        Assert.True(setting.GetComponent<AudioSource>().isPlaying);
 
         GameObject sleep = new GameObject("sleep");
         sleep.AddComponent<ScreenSleepManager>();
@@ -275,13 +280,20 @@ public class LabelsSettingsTipsTests : GameTest
         sleep.SendMessage("OnApplicationQuit");
         Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
 
+        SetScreen screen = null;
         Engine.Build(() =>
         {
-            SetScreen screen = new GameObject("screen").AddComponent<SetScreen>();
+            screen = new GameObject("screen").AddComponent<SetScreen>();
             screen.designedWidth = 640;
             screen.designedHight = 400;
         });
         Assert.Contains("Log: SetMobileResolutionScale:710:400", Engine.Logs);
+        Assert.Equal(710, Screen.width);
+        Assert.Equal(400, Screen.height);
+        screen.setType = SetScreen.SetScreenType.SetDesignResolutionScale;
+        screen.Set();
+        Assert.Equal(640, Screen.width);
+        Assert.Equal(400, Screen.height);
     }
 
     static CtrlChoose Chooser(string name, int schemes)

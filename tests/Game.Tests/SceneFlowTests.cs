@@ -25,15 +25,22 @@ public class SceneFlowTests : GameTest
         {
             GameObject screen = new GameObject("Loading");
             screen.AddComponent<LoadingAnimate>().loading = screen.AddComponent<Loading>();
-            screen.AddComponent<LoadAD>().loadAdSceneNames = new[] { "LevelSelect" };
+            screen.AddComponent<LoadAD>().loadAdSceneNames = new[] { "Shop" };
         });
-        Engine.LoadScene("LevelSelect");
+        Engine.LoadScene("Shop");
         Loading.LoadScene("Garage", "Loading");
         Engine.Frame();
         Assert.Equal("Loading", Application.loadedLevelName);
-        Assert.Equal("LevelSelect", ChangeScene.lastSceneName);
+        Assert.Equal("Shop", ChangeScene.lastSceneName);
         Engine.Step(1.1f);
         Assert.Equal("Garage", Application.loadedLevelName);
         Assert.Equal("Garage", Loading.loadName);
+        Assert.Single(Engine.Logs.FindAll(l => l.Contains("SDK: interstitial")));
+
+        Engine.LoadScene("Cover");
+        Loading.LoadScene("Garage", "Loading");
+        Engine.Step(1.2f);
+        Assert.Equal("Garage", Application.loadedLevelName);
+        Assert.Single(Engine.Logs.FindAll(l => l.Contains("SDK: interstitial")));
     }
 }
