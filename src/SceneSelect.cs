@@ -13,10 +13,10 @@ public class SceneSelect : MonoBehaviour
 	void Start () 
 	{
 		levelkeys = Main.Sington().GetKeysBySchema("SceneData");
+		List<GameObject> buttons = sceneCreator.MakeList(levelkeys.Count);
 		for(int i = 0; i < levelkeys.Count; i++)
 		{
-			GDESceneDataData data;
-			Main.Sington().GetGameDate().TryGetCustom(levelkeys[i],out data);
+			buttons[i].GetComponent<SceneButton>().LoadData(levelkeys[i]);
 		}
 		// Registered before the post, so the reply from the selected button's FreashInfo is
 		// caught.

@@ -141,28 +141,25 @@ public class AdsAndPurchasesTests : GameTest
     }
 
     [Fact]
-    public void TheOlderMapSelectWorksWithButtonsThatHaveTheirRecords()
+    public void TheOlderMapSelectMakesAButtonPerMapThatSelectsItsMapAndGoesOnOnlyWhenUnlocked()
     {
         Dialogs();
         SceneSelect old = null;
-        List<SceneButton> buttons = new List<SceneButton>();
         Engine.Build(() =>
         {
             Ui<MapViewInfo>("MapViewInfo");
             Go("BuyPosition1", null);
             Go("BuyPosition2", null).transform.position = new Vector3(5, 0, 0);
             old = Ui<SceneSelect>("SceneSelect");
-            foreach (string key in new[] { "scene1", "scene2", "scene3", "scene4" })
-            {
-                SceneButton b = Ui<SceneButton>(key, old);
-                b.gameObject.AddComponent<UnlockAnimate>().list = new[] { b.transform, b.transform, b.tip.transform, b.watchButton.transform };
-                buttons.Add(b);
-            }
+            old.sceneCreator = new GameObject("maps", typeof(RectTransform)).AddComponent<LevelListMaker>();
+            SceneButton b = Ui<SceneButton>("map", old.sceneCreator);
+            b.gameObject.AddComponent<UnlockAnimate>().list = new[] { b.transform, b.transform, b.tip.transform, b.watchButton.transform };
+            old.sceneCreator.copyLevel = b.gameObject;
         });
         Engine.Frame();
-        // As written, SceneSelect reads the records but hands none to its buttons: nothing is selected.
-        Assert.Null(old.nowButton);
-        buttons.ForEach(b => b.LoadData(b.name));
+        SceneButton[] buttons = old.sceneCreator.GetComponentsInChildren<SceneButton>();
+        Assert.Equal(new[] { "scene1", "scene2", "scene3", "scene4" }, Array.ConvertAll(buttons, b => b.data.Key));
+        Assert.Same(buttons[0], old.nowButton);
 
         buttons[3].OnClick();
         Assert.Same(buttons[3], old.nowButton);

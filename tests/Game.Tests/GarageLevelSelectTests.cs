@@ -22,7 +22,10 @@ public class GarageLevelSelectTests : GameTest
     Garage garage;
     ThreeStateButton_CarChoose choose;
 
-    /// <summary>The garage scene: the car-choose button with its three sprites, the garage and a model per vehicle.</summary>
+    /// <summary>
+    /// The garage scene: the car-choose button with its three sprites, the garage, a model per vehicle, the paint
+    /// row cloning its item template and the wheel row of five fixed buttons (gathered by its context menu).
+    /// </summary>
     void BuildGarage()
     {
         Main.Sington();
@@ -37,6 +40,12 @@ public class GarageLevelSelectTests : GameTest
             garage.threeStateButton_CarChoose = choose;
             garage.carRoot = new GameObject("cars").transform;
             foreach (string key in new[] { "Truck1", "Loader1", "Loader3", "Dump1" }) new GameObject(key).transform.SetParent(garage.carRoot);
+            garage.paintList = Ui<ItemListCtrl>("paints", garage);
+            garage.paintList.plane = Ui<RectTransform>("plane", garage.paintList);
+            garage.paintList.copyobj = Item("item", garage.paintList.plane).gameObject;
+            garage.wheelList = Ui<ItemListCtrl>("wheels", garage);
+            for (int i = 0; i < 5; i++) Item("wheel" + i, garage.wheelList);
+            garage.wheelList.GetChildrenItemList();
         });
         Engine.Frame();
     }
@@ -109,24 +118,23 @@ public class GarageLevelSelectTests : GameTest
     }
 
     [Fact]
-    public void AnItemRowHasOneButtonPerItemOfTheListAndAButtonBuysItsLockedItemForItsPrice()
+    public void TheRowsHoldTheShownVehiclesPaintsAndWheelsAndAButtonBuysItsLockedItemForItsPrice()
     {
-        Main.Sington().GetGameDate().TryGetCustom("Truck1", out GDECarData car);
-        ItemListCtrl row = Ui<ItemListCtrl>("paints");
-        row.plane = Ui<RectTransform>("plane", row);
-        row.copyobj = Item("item", row.plane).gameObject;
-        Engine.Frame();
+        BuildGarage();
+        ItemListCtrl row = garage.paintList;
         Assert.False(row.copyobj.activeSelf);
+        Assert.Equal("truck1_Paint3", row.list[2].GetComponent<ItemBuyButton>().data.Key);
+        Assert.Equal("truck1_Wheel2", garage.wheelList.itemButtonList[1].data.Key);
 
-        row.CreatList(car.wheel_list);
-        row.CreatList(car.paint_list);
+        new GameObject("tip").AddComponent<GarageChangeCarTip>().OnClick();
         Engine.Frame();
         Assert.Equal(6, row.plane.childCount);
         Assert.Equal(new Vector2(500, 100), row.plane.sizeDelta);
         ItemBuyButton[] buttons = row.list.ConvertAll(b => b.GetComponent<ItemBuyButton>()).ToArray();
         Assert.Equal(new[] { "0", "300", "600", "900", "1200" }, System.Array.ConvertAll(buttons, b => b.priceText.text));
         Near(new Vector3(50 + 2 * 63, 0, 0), buttons[2].transform.localPosition);
-        Assert.Same(car.paint_list[2], buttons[2].data);
+        Assert.Same(garage.GetNowCar().paint_list[2], buttons[2].data);
+        Assert.Same(garage.GetNowCar().wheel_list[1], garage.wheelList.itemButtonList[1].data);
         Assert.False(buttons[0].lockImage.activeSelf);
         Assert.True(buttons[1].lockImage.activeSelf);
 
@@ -135,15 +143,8 @@ public class GarageLevelSelectTests : GameTest
         Assert.Equal(700, User.money);
         Assert.False(buttons[1].lockImage.activeSelf);
         Assert.True(buttons[4].lockImage.activeSelf);
-        Main.Sington().GetGameDate().TryGetCustom("truck1_Paint2", out GDEItemData saved);
+        Main.Sington().GetGameDate().TryGetCustom("loader1_Paint2", out GDEItemData saved);
         Assert.True(saved.isunlcok);
-
-        ItemListCtrl fixedRow = Ui<ItemListCtrl>("wheels");
-        ItemBuyButton second = Item("b", fixedRow);
-        Item("a", fixedRow).transform.SetSiblingIndex(0);
-        fixedRow.GetChildrenItemList();
-        fixedRow.CreatList(car.wheel_list.GetRange(0, 2));
-        Assert.Equal("300", second.priceText.text);
     }
 
     [Fact]
@@ -236,32 +237,6 @@ public class GarageLevelSelectTests : GameTest
     }
 
     [Fact]
-    public void PageDotsShowOnePerPageAndHighlightTheCurrentOne()
-    {
-        PageSelect pages = new GameObject("pages").AddComponent<PageSelect>();
-        pages.maxPage = 3;
-        pages.nowPage = 1;
-        PagePoint1 dots = Ui<PagePoint1>("dots");
-        dots.selector = pages;
-        dots.choosePoint = Dot(20);
-        dots.noChoosePoint = Dot(10);
-        dots.xDistance = 30;
-        dots.positionOffset = new Vector2(-30, 0);
-        Engine.Frame();
-        Assert.Empty(dots.points);
-
-        Engine.Step(0.2f);
-        Assert.Equal(3, dots.points.Count);
-        Near(new Vector3(30, 0, 0), dots.points[2].transform.localPosition);
-        Assert.Same(dots.choosePoint, dots.points[1].sprite);
-        Assert.Equal(new Vector2(10, 10), dots.points[0].rectTransform.sizeDelta);
-        pages.nowPage = 2;
-        Engine.Frame();
-        Assert.Same(dots.noChoosePoint, dots.points[1].sprite);
-        Assert.Equal(new Vector2(20, 20), dots.points[2].rectTransform.sizeDelta);
-    }
-
-    [Fact]
     public void TheLevelPanelShowsAndHidesByItsTweensOrByScale()
     {
         LevelAndScenePanelControl scaled = new GameObject("scaled").AddComponent<LevelAndScenePanelControl>();
@@ -300,7 +275,7 @@ public class GarageLevelSelectTests : GameTest
     }
 
     [Fact]
-    public void TheScrollbarsCloneHandleFollowsItsValueAndADragSetsTheValue()
+    public void TheScrollbarsCloneHandleFollowsItsValueAndADragSetsTheValueAndMovesThePageDot()
     {
         Scrollbar bar = Ui<Scrollbar>("bar");
         bar.GetComponent<RectTransform>().sizeDelta = new Vector2(400, 40);
@@ -310,22 +285,41 @@ public class GarageLevelSelectTests : GameTest
         ScrollbarAdjust adjust = bar.gameObject.AddComponent<ScrollbarAdjust>();
         adjust.Reset();
         adjust.expandScrollBarAreaValue = 3;
+        PageSelect pages = new GameObject("levels").AddComponent<PageSelect>();
+        pages.maxPage = 3;
+        pages.scrollbar = bar;
+        PagePoint1 dots = Ui<PagePoint1>("dots");
+        dots.selector = pages;
+        dots.choosePoint = Dot(20);
+        dots.noChoosePoint = Dot(10);
+        dots.xDistance = 30;
+        dots.positionOffset = new Vector2(-30, 0);
         Engine.Frame();
         Assert.False(bar.handleRect.GetComponent<Image>().enabled);
         Assert.Equal(new Vector2(400, 120), adjust.expandArea.sizeDelta);
         Assert.Same(adjust.targetCloneHandle.GetComponent<Image>(), bar.targetGraphic);
         Assert.Equal(new Vector2(100, 40), adjust.targetCloneHandle.sizeDelta);
         Near(new Vector3(150, 0, 0), adjust.targetCloneHandle.anchoredPosition);
+        Assert.Empty(dots.points);
 
         adjust.OnPointerDown(new PointerEventData(null) { position = new Vector2(-1000, 7) });
         Near(new Vector3(-150, 0, 0), adjust.targetCloneHandle.anchoredPosition);
-        Engine.Frame();
+        Engine.Step(0.2f);
         Assert.Equal(0f, bar.value, 4);
+        Assert.Equal(3, dots.points.Count);
+        Near(new Vector3(30, 0, 0), dots.points[2].transform.localPosition);
+        Assert.Same(dots.choosePoint, dots.points[0].sprite);
+        Assert.Equal(new Vector2(10, 10), dots.points[2].rectTransform.sizeDelta);
         adjust.OnDrag(new PointerEventData(null) { position = new Vector2(75, 0) });
         Engine.Frame();
         Assert.Equal(0.75f, bar.value, 4);
-        adjust.OnPointerUp(new PointerEventData(null) { position = new Vector2(75, 0) });
+        adjust.OnDrag(new PointerEventData(null) { position = new Vector2(1000, 0) });
         Engine.Frame();
-        Near(new Vector3(75, 0, 0), adjust.targetCloneHandle.anchoredPosition);
+        Assert.Equal(1f, bar.value, 4);
+        adjust.OnPointerUp(new PointerEventData(null) { position = new Vector2(1000, 0) });
+        Engine.Frame();
+        Near(new Vector3(150, 0, 0), adjust.targetCloneHandle.anchoredPosition);
+        Assert.Same(dots.noChoosePoint, dots.points[0].sprite);
+        Assert.Equal(new Vector2(20, 20), dots.points[2].rectTransform.sizeDelta);
     }
 }
