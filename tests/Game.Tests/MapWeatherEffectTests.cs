@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class MapWeatherEffectTests : GameTest
+public class MapWeatherEffectTests : VehicleWorkTest
 {
     static RectTransform Ui(string name, Transform parent, float x = 0, float y = 0)
     {
@@ -131,30 +131,23 @@ public class MapWeatherEffectTests : GameTest
     [Fact]
     public void TheLevelsArrowsPointAtTheNearestMissionTargetAndHideWhenNear()
     {
-        Main.Sington();
-        CarParkGameRule rule = null;
         GuidePointNode first = null, second = null;
         MissionArrow mission = null;
         Arrow arrow = null;
-        Engine.Build(() =>
+        Level(() =>
         {
-            GameObject g = new GameObject("GameRule");
-            rule = g.AddComponent<CarParkGameRule>();
-            rule.ingameMission = g.AddComponent<InGameMission>();
-            rule.followCamera = new GameObject("Camera").AddComponent<FollowCamera>();
-            rule.userCar = new GameObject("Truck").AddComponent<RCCCarControllerV2>();
-            new GameObject("ParkCube").AddComponent<BoxCollider>().transform.SetParent(rule.userCar.transform);
-            rule.userLoader = new GameObject("Loader").AddComponent<RCCCarControllerV2>();
-            rule.userLoader.transform.position = new Vector3(0, 0, -50);
+            truck.transform.position = Vector3.zero;
+            Child("ParkCube", truck, Vector3.zero).AddComponent<BoxCollider>();
+            loader.transform.position = new Vector3(0, 0, -50);
             first = Guide(rule, 100, 0);
             ChangeVehicle toLoader = new GameObject("ToLoader").AddComponent<ChangeVehicle>();
             toLoader.isLoader = true;
             rule.missionNodes.Add(toLoader);
             second = Guide(rule, 0, 100);
             mission = rule.missionArrow = new GameObject("MissionArrow").AddComponent<MissionArrow>();
-            mission.target = rule.userCar.transform;
+            mission.target = truck.transform;
             arrow = rule.arrow = new GameObject("Arrow").AddComponent<Arrow>();
-            arrow.transform.SetParent(rule.userCar.transform);
+            arrow.transform.SetParent(truck.transform);
             arrow.offset = new Vector3(0, 3, 0);
             arrow.loaderOffset = new Vector3(0, 5, 0);
         });
@@ -167,11 +160,11 @@ public class MapWeatherEffectTests : GameTest
         Near(new Vector3(0, 3, 0), arrow.transform.position);
         Near(Vector3.one, arrow.transform.localScale);
 
-        rule.userCar.transform.position = new Vector3(95, 0, 0);
+        truck.transform.position = new Vector3(95, 0, 0);
         Engine.Frame();
         Near(Vector3.zero, mission.transform.localScale);
         Near(Vector3.zero, arrow.transform.localScale);
-        first.SendMessage("OnTriggerEnter", rule.userCar.GetComponentInChildren<BoxCollider>());
+        first.SendMessage("OnTriggerEnter", truck.GetComponentInChildren<BoxCollider>());
         Engine.Frame();
         Assert.Null(arrow.target);
         Engine.Step(1.1f);
