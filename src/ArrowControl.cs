@@ -13,8 +13,9 @@ public class ArrowControl : MonoBehaviour {
     private Vector2 saveOffset = Vector2.zero;
 
     /// <summary>
-    /// The static list lets only the first ArrowControl on a shared material scroll it. Otherwise
-    /// the scroll speed would add up with every arrow.
+    /// The static list lets only one enabled ArrowControl on a shared material scroll it, the first
+    /// or, once it is disabled, the next one that finds the material free. Otherwise the scroll
+    /// speed would add up with every arrow.
     /// </summary>
     void Awake ()
     {
@@ -32,6 +33,10 @@ public class ArrowControl : MonoBehaviour {
     // Update is called once per frame
     void Update ()
     {
+        if (moveMaterial == false)
+        {
+            Awake();
+        }
         if (moveMaterial == true)
         {
             materialOffset.y += offsetSpeed * Time.deltaTime;
@@ -63,6 +68,7 @@ public class ArrowControl : MonoBehaviour {
                 arrowMaterialList.Remove(arrow);
             }
             arrow.mainTextureOffset = saveOffset;
+            moveMaterial = false;
         }
     }
 }

@@ -53,13 +53,14 @@ public class DailyBonusControl:MonoBehaviour{
 			if (dayNumber == -1) {
 				dayNumber = 0;
 				PlayerPrefs.SetInt (DayNumber, dayNumber);
-			} else if (DateTime.Now.DayOfYear - savedDay == 1) {
+			} else if (DateTime.Now.AddDays (-1).DayOfYear == savedDay) {
 				dayNumber++;
 				PlayerPrefs.SetInt (DayNumber, dayNumber);
 			} else {
 				dayNumber = 0;
 				PlayerPrefs.SetInt (DayNumber, dayNumber);
 			}
+			PlayerPrefs.SetInt (NowDay, DateTime.Now.DayOfYear);
 		}
 	}
 

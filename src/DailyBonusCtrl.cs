@@ -30,7 +30,7 @@ public class DailyBonusCtrl : MonoBehaviour {
                 lastGetDay = -1;
                 PlayerPrefs.SetInt ("DailyBouns", -1);
             }
-            if (System.DateTime.Now.DayOfYear - nowDay == 1) {
+            if (System.DateTime.Now.AddDays(-1).DayOfYear == nowDay) {
                 PlayerPrefs.SetInt ("NowDay", System.DateTime.Now.DayOfYear);
                 lastGetDay ++;
                 PlayerPrefs.SetInt ("DailyBouns", lastGetDay);

@@ -15,6 +15,7 @@ public class GarageTip : MonoBehaviour
     {
         targetButton.SetChoosed(true);
         GameObject.FindObjectOfType<TopBarW>().OnFirstPuechaseClick();
+        targetButton._button.onClick.RemoveListener(this.OnClick);
         GameObject.Destroy(this.gameObject);
     }
 }

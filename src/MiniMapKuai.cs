@@ -33,10 +33,10 @@ public class MiniMapKuai : MonoBehaviour
 
     void OnDisable()
     {
-        if (MiniMap.single != null)
+        if (MiniMap.single != null && inMiniMapUI != null)
         {
             // Start runs once per component, so a tile that is enabled again gets no new icon
-            // here.
+            // here, and a second disable finds its icon already gone.
             Destroy(inMiniMapUI.gameObject);
         }
     }

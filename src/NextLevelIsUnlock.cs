@@ -8,7 +8,7 @@ public class NextLevelIsUnlock : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
     {
-        if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok == true && Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)
+        if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null || Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok == true)
         {
             gameObject.SetActive(false);
         }

@@ -24,7 +24,8 @@ public class NumberShowWithAnim : MonoBehaviour
 
     /// <summary>
     /// Each enable starts a new DoUpdate and each disable stops it, so polling runs only while the
-    /// label is active.
+    /// label is active. A count cut off by deactivating the object (which stops its coroutines) is
+    /// finished at once, so later values still count.
     /// </summary>
     public virtual void OnEnable()
     {
@@ -34,6 +35,11 @@ public class NumberShowWithAnim : MonoBehaviour
     public virtual void OnDisable()
     {
         StopUpdate();
+        if (!FreshFlag && !gameObject.activeInHierarchy)
+        {
+            text.text = money.ToString();
+            FreshFlag = true;
+        }
     }
 
     public void StartUpdate()

@@ -59,7 +59,7 @@ public class OilAdder : SDKComponent
         if (PlayerPrefs.GetInt("fristStart_Oil", 0) == 0)
         {
             PlayerPrefs.SetInt("fristStart_Oil", 1);
-            PlayerPrefs.SetString(lastRemainTime_Oil, ((System.DateTime.Now.DayOfYear * 86400) + System.DateTime.Now.TimeOfDay.TotalSeconds + this.oneLifeWaitTime).ToString());
+            PlayerPrefs.SetString(lastRemainTime_Oil, ((System.DateTime.Now - new System.DateTime(1970, 1, 1)).TotalSeconds + this.oneLifeWaitTime).ToString());
             
             PlayerPrefs.SetString(futureTime_24Hour_Oil, ((System.DateTime.Now.DayOfYear * 86400) + System.DateTime.Now.TimeOfDay.TotalSeconds + WaitTime_24Hour).ToString());
             PlayerPrefs.SetInt(realMoneyBuy_Oil, 0);
@@ -74,12 +74,12 @@ public class OilAdder : SDKComponent
     {
         if (CanUpdateOil())
         {
-            float nowTimeNumber = (float)(this.lastLifeTime - ((System.DateTime.Now.DayOfYear * 86400) + System.DateTime.Now.TimeOfDay.TotalSeconds));
+            float nowTimeNumber = (float)(this.lastLifeTime - ((System.DateTime.Now - new System.DateTime(1970, 1, 1)).TotalSeconds));
             if (nowTimeNumber < -oneLifeWaitTime)
             {
-                int addOilNumber = (int)Mathf.Abs(nowTimeNumber / oneLifeWaitTime);
+                int addOilNumber = (int)Mathf.Abs(nowTimeNumber / oneLifeWaitTime) + 1;
                 this.AddPlayerLife(addOilNumber);
-                PlayerPrefs.SetString(lastRemainTime_Oil, ((System.DateTime.Now.DayOfYear * 86400) + System.DateTime.Now.TimeOfDay.TotalSeconds + this.oneLifeWaitTime).ToString());
+                PlayerPrefs.SetString(lastRemainTime_Oil, (this.lastLifeTime + addOilNumber * this.oneLifeWaitTime).ToString());
                 this.lastLifeTime = double.Parse(PlayerPrefs.GetString(lastRemainTime_Oil));
             }
             else
@@ -87,7 +87,7 @@ public class OilAdder : SDKComponent
                 if (nowTimeNumber <= 0)
                 {
                     this.AddPlayerLife(1);
-                    PlayerPrefs.SetString(lastRemainTime_Oil, ((System.DateTime.Now.DayOfYear * 86400) + System.DateTime.Now.TimeOfDay.TotalSeconds + this.oneLifeWaitTime).ToString());
+                    PlayerPrefs.SetString(lastRemainTime_Oil, ((System.DateTime.Now - new System.DateTime(1970, 1, 1)).TotalSeconds + this.oneLifeWaitTime).ToString());
                     this.lastLifeTime = double.Parse(PlayerPrefs.GetString(lastRemainTime_Oil));
                 }
 
@@ -98,10 +98,10 @@ public class OilAdder : SDKComponent
         {
             this.remainAddoilTime = (Main.Sington().GetUserData().MaxOil - Main.Sington().GetUserData().gameOil) * this.oneLifeWaitTime;
             
-            float nowTimeNumber = (float)(this.lastLifeTime - ((System.DateTime.Now.DayOfYear * 86400) + System.DateTime.Now.TimeOfDay.TotalSeconds));
+            float nowTimeNumber = (float)(this.lastLifeTime - ((System.DateTime.Now - new System.DateTime(1970, 1, 1)).TotalSeconds));
             if (nowTimeNumber <= 0)
             {
-                PlayerPrefs.SetString(lastRemainTime_Oil, ((System.DateTime.Now.DayOfYear * 86400) + System.DateTime.Now.TimeOfDay.TotalSeconds + this.oneLifeWaitTime).ToString());
+                PlayerPrefs.SetString(lastRemainTime_Oil, ((System.DateTime.Now - new System.DateTime(1970, 1, 1)).TotalSeconds + this.oneLifeWaitTime).ToString());
                 this.lastLifeTime = double.Parse(PlayerPrefs.GetString(lastRemainTime_Oil));
             }
         }

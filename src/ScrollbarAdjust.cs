@@ -198,6 +198,11 @@ public class ScrollbarAdjust : MonoBehaviour, IPointerDownHandler,IPointerUpHand
     public float OffsetValue(float offset,float length)
     {
         float value = 0;
+        if (scrollbar.size >= 1)
+        {
+            // The handle fills the bar, so there is nothing to scroll: the value stays.
+            return scrollbar.value;
+        }
         value =( offset / length)/(1- scrollbar.size)+0.5f;
         return value;
     }

@@ -61,9 +61,9 @@ public class ShopWacthAd : SDKComponent
 
         if (wait == true)
         {
-            // Seconds left, measured on the same day-of-year times 86400 plus seconds-of-day scale
-            // used when the stamp was written.
-            float count = (float)(lastTime - (DateTime.Now.DayOfYear *86400 + DateTime.Now.TimeOfDay.TotalSeconds));
+            // Seconds left, measured on the same seconds-since-1970 scale used when the stamp was
+            // written.
+            float count = (float)(lastTime - (DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds);
             
             
             // Rounded up: 61 s left shows 2, and 60 s shows 1.
@@ -105,7 +105,7 @@ public class ShopWacthAd : SDKComponent
 
         ChangeCoin(this.coinCount);
         // Every view stores a stamp 600 s ahead, but the wait only takes effect on the third view.
-        PlayerPrefs.SetString("LastReTime", (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + 10 * 60).ToString());
+        PlayerPrefs.SetString("LastReTime", ((DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds + 10 * 60).ToString());
         
         PlayerPrefs.SetInt("CanWatchTimes", PlayerPrefs.GetInt("CanWatchTimes", 0) + 1);
         // The third view resets the counter and blocks watching until the stamp passes.

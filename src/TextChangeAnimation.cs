@@ -99,13 +99,13 @@ public class TextChangeAnimation : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs once on arrival. EndEvent is called, then cleared, so each handler fires once per
-    /// count; zeroing currentNum makes the next ChangeNum reread the label.
+    /// Runs once on arrival. EndEvent is cleared with the count's state, then called, so each
+    /// handler fires once per count and may start a new one; zeroing currentNum makes the next
+    /// ChangeNum reread the label.
     /// </summary>
     void ResetData()
     {
-        if(EndEvent != null)
-            EndEvent();
+        Action endEvent = EndEvent;
         EndEvent = null;
         addNum = 0;
         currentNum = 0;
@@ -119,6 +119,8 @@ public class TextChangeAnimation : MonoBehaviour {
         {
             MasterAudio.StopAllOfSound(soundName);
         }
+        if(endEvent != null)
+            endEvent();
     }
     public int GetNume()
     {
@@ -126,9 +128,8 @@ public class TextChangeAnimation : MonoBehaviour {
         {
             text = GetComponent<Text>();
         }
-        // The label must hold a plain integer for int.Parse; text written with a prefix does not
-        // parse.
-        return int.Parse(text.text);
+        // The number is read from the end of the label, after any prefix it was written with.
+        return int.Parse(System.Text.RegularExpressions.Regex.Match(text.text, @"-?\d+$").Value);
     }
 
 	// Use this for initialization

@@ -17,7 +17,7 @@ public class UnlockAnimate : MonoBehaviour
 		{
 			s3 = list[2].transform.localScale;
 		}
-		if(list.Length == 4)
+		if(list.Length >= 4)
 		{
 			s4 = list[3].transform.localScale;
 		}

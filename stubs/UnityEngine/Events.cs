@@ -1,4 +1,4 @@
-// Stand-in for the engine's UnityEvent and UnityAction: listeners added at run time, called by Invoke.
+// Stand-in for the engine's UnityEvent and UnityAction: listeners added and removed at run time, called by Invoke.
 using System;
 using System.Collections.Generic;
 
@@ -13,6 +13,7 @@ namespace UnityEngine.Events
         [NonSerialized] readonly List<UnityAction> calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { calls.Add(call); }
+        public void RemoveListener(UnityAction call) { calls.Remove(call); }
         public void Invoke() { foreach (UnityAction call in calls.ToArray()) call(); }
         /// <summary>Listeners set in the editor: none here, all are added at run time.</summary>
         public int GetPersistentEventCount() { return 0; }

@@ -137,7 +137,9 @@ public class DailyBonusTests : GameTest
     [InlineData(1, 4, DailyBonusControl.loopType.continueLastDay, 4)]
     public void ANewDayGoesOnAfterYesterdayRestartsAfterASkippedDayAndLoopsAfterTheLast(int daysAgo, int dayNumber, DailyBonusControl.loopType loop, int expected)
     {
-        Window(today - daysAgo, dayNumber, 1, 1, loop);
+        Window(DateTime.Now.AddDays(-daysAgo).DayOfYear, dayNumber, 1, 1, loop);
+        Assert.Equal(expected, PlayerPrefs.GetInt("DayNumber"));
+        control.CheckIsNewDay();
         Assert.Equal(expected, PlayerPrefs.GetInt("DayNumber"));
         Assert.Equal(0, PlayerPrefs.GetInt("HasGotReward") + PlayerPrefs.GetInt("HasGotADsReward"));
         Assert.Equal("xxxxx".Substring(0, expected).PadRight(5, '-'), Taken());
@@ -185,7 +187,7 @@ public class DailyBonusTests : GameTest
     public void TheOlderWindowShowsAfterASecondAdvancesANewDayAnimatesItAndCloses()
     {
         PlayerPrefs.SetInt("DailyBouns", 1);
-        PlayerPrefs.SetInt("NowDay", today - 1);
+        PlayerPrefs.SetInt("NowDay", DateTime.Now.AddDays(-1).DayOfYear);
         DailyBonusCtrl window = OlderWindow();
         Near(new Vector3(0, -10000, 0), window.transform.localPosition);
         Engine.Step(1f);

@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 
 public class FuelAndFreeModeTests : GameTest
 {
-    /// <summary>A time stamp on the fuel's scale (day of year × 86400 + seconds of the day), seconds from now.</summary>
+    /// <summary>A time stamp on the day of fuel's scale (day of year × 86400 + seconds of the day), seconds from now.</summary>
     static string Stamp(double seconds)
     {
         DateTime now = DateTime.Now;
@@ -20,7 +20,7 @@ public class FuelAndFreeModeTests : GameTest
     {
         Main.Sington().GetUserData().gameOil = oil;
         PlayerPrefs.SetInt("fristStart_Oil", 1);
-        PlayerPrefs.SetString("lastRemainTime_Oil", Stamp(nextUnitIn));
+        PlayerPrefs.SetString("lastRemainTime_Oil", ((DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds + nextUnitIn).ToString());
     }
 
     static float Oil() { return Main.Sington().GetUserData().gameOil; }

@@ -170,6 +170,7 @@ public class GarageLevelSelectTests : GameTest
         Assert.True(tip == null);
 
         tab.SetChoosed(false);
+        tab._button.onClick.Invoke();
         Assert.True(!tab.selectedObj.activeSelf && tab.redPoint.enabled);
         tab.SetLight(false);
         Assert.False(tab.redPoint.gameObject.activeSelf);
@@ -261,7 +262,7 @@ public class GarageLevelSelectTests : GameTest
     }
 
     [Fact]
-    public void NextLevelIsUnlockNeverHidesItsObjectAsItsConditionCanNotHold()
+    public void NextLevelIsUnlockHidesItsObjectOnceTheNextLevelIsUnlocked()
     {
         Main.Sington().GetNowLevelData(2).isunlcok = true;
         GameObject second = new GameObject("next");
@@ -271,7 +272,7 @@ public class GarageLevelSelectTests : GameTest
         GameObject last = new GameObject("last");
         last.AddComponent<NextLevelIsUnlock>();
         Engine.Frame();
-        Assert.True(second.activeSelf && last.activeSelf);
+        Assert.True(!second.activeSelf && last.activeSelf);
     }
 
     [Fact]
@@ -321,5 +322,12 @@ public class GarageLevelSelectTests : GameTest
         Near(new Vector3(150, 0, 0), adjust.targetCloneHandle.anchoredPosition);
         Assert.Same(dots.noChoosePoint, dots.points[0].sprite);
         Assert.Equal(new Vector2(20, 20), dots.points[2].rectTransform.sizeDelta);
+
+        dots.Creat();
+        bar.size = 1;
+        adjust.OnPointerDown(new PointerEventData(null) { position = new Vector2(75, 0) });
+        Engine.Frame();
+        Assert.Equal(3, dots.points.Count);
+        Assert.Equal(1f, bar.value);
     }
 }

@@ -45,6 +45,13 @@ public class LabelsSettingsTipsTests : GameTest
         Engine.Step(0.8f);
         Assert.Equal("200", counter.text);
         Assert.Contains("Log: MasterAudio: play GetReward", Engine.Logs);
+        Main.Sington().GetUserData().money = 300;
+        Engine.Step(0.8f);
+        counter.gameObject.SetActive(false);
+        counter.gameObject.SetActive(true);
+        Main.Sington().GetUserData().money = 400;
+        Engine.Step(2f);
+        Assert.Equal("400", counter.text);
 
         coins.OnShop();
         Engine.Step(1.1f);
@@ -91,6 +98,12 @@ public class LabelsSettingsTipsTests : GameTest
         Engine.Frame();
         Assert.Equal("490", label.text);
         Assert.Equal(2, ends);
+
+        anim.isSpeedIncrease = false;
+        anim.ChangeNum("x", 500, () => anim.ChangeNum("x", 520, () => ends++));
+        Engine.Step(2.2f);
+        Assert.Equal("x520", label.text);
+        Assert.Equal(3, ends);
     }
 
     ImageNumberFont NumberFont(int slots)

@@ -198,6 +198,11 @@ public class MapWeatherEffectTests : VehicleWorkTest
         Near(new Vector2(0, 0.294f), shared.mainTextureOffset);
         first.enabled = false;
         Near(new Vector2(0, 0.25f), shared.mainTextureOffset);
+        Engine.Step(1f);
+        Near(new Vector2(0, 0.6f), shared.mainTextureOffset);
+        first.enabled = true;
+        Engine.Step(1f);
+        Near(new Vector2(0, 0.95f), shared.mainTextureOffset);
     }
 
     static GameObject Prefab(string path, float density, string prop)

@@ -82,8 +82,8 @@ public class PlumbingTests : GameTest
     public void UnlockAnimatePopsEachItemBackToItsOwnRestScale()
     {
         UnlockAnimate unlock = new GameObject("unlock").AddComponent<UnlockAnimate>();
-        unlock.list = new Transform[3];
-        for (int i = 0; i < 3; i++)
+        unlock.list = new Transform[5];
+        for (int i = 0; i < 5; i++)
         {
             unlock.list[i] = new GameObject("item" + i).transform;
             unlock.list[i].localScale = Vector3.one * (i + 1);
@@ -91,6 +91,7 @@ public class PlumbingTests : GameTest
         Engine.Frame();
         unlock.shake();
         unlock.tipShake();
+        unlock.watchADShake();
         Engine.Frame();
         Assert.True(unlock.list[1].localScale.x < 2f);
         Assert.Equal(1f, unlock.list[0].localScale.x);
@@ -102,6 +103,7 @@ public class PlumbingTests : GameTest
         Near(Vector3.one, unlock.list[0].localScale);
         Near(Vector3.one * 2, unlock.list[1].localScale);
         Near(Vector3.one * 3, unlock.list[2].localScale);
+        Near(Vector3.one * 4, unlock.list[3].localScale);
     }
 
     [Fact]
