@@ -103,6 +103,10 @@ public class DiggerWheelContral : MonoBehaviour
                 }
             }
             }
+        else
+        {
+            stopParticles();
+        }
         
     }
 }

@@ -104,13 +104,7 @@ public class EasyTrafficSystem : MonoBehaviour
 				if(npcList[i] == null)
 				{
 					npcList.RemoveAt(i);
-					if(i > 0)
-					{
-						if(npcList.Count > 1)
-						{
-							i--;
-						}
-					}
+					i--;
 				}
 			}
 			if(npcList.Count < maxNpc)

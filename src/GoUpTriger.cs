@@ -15,14 +15,14 @@ public class GoUpTriger : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        if (Input.GetKeyDown(KeyCode.V)) //RideCar
+        if (havePeople && Input.GetKeyDown(KeyCode.V)) //RideCar
         {
             FadeEffect.DoFade(1f, gameObject, "DoRide", 0.5f);
             MasterAudio.PlaySound("Ride", volumePercentage: 1.0f);
         }
 
 
-        if (Input.GetKeyDown(KeyCode.C))//UnRide
+        if (havePeople && Input.GetKeyDown(KeyCode.C))//UnRide
         {
             FadeEffect.DoFade(1f, gameObject, "DoUnRide", 0.5f);
             MasterAudio.PlaySound("Ride", volumePercentage: 1.0f);

@@ -302,6 +302,10 @@ public class HydraulicItem : JointItem
         actionCurrentValue = itemSupportRoot.localPosition;
         if (itemSupportRotationTarget.Length > 0)
         {
+            if (hydraulicType == HydraulicType.Word3D)
+            {
+                actionCurrentValue = itemSupportRoot.localRotation.eulerAngles;
+            }
             FreshItem();
         }
         else

@@ -28,7 +28,7 @@ public class LookTarget : MonoBehaviour
             this.transform.Rotate(rotateOffeset);
             if (scaleZ)
             {
-                this.transform.localScale = new Vector3(1, 1, Vector3.Distance(target.position, positionTarget.position) / unitLength);
+                this.transform.localScale = new Vector3(1, 1, Vector3.Distance(target.position, transform.position) / unitLength);
             }
         }
     }

@@ -69,7 +69,7 @@ public class MobileButtonDirHandle : MonoBehaviour
 		} else if (isSub) {
 			nowValue = Mathf.MoveTowards (nowValue, -1, responseSpeed * Time.deltaTime);
 		} else {
-			nowValue = Mathf.MoveTowards (nowValue, 0, responseSpeed * Time.deltaTime);
+			nowValue = Mathf.MoveTowards (nowValue, 0, returnToCentreSpeed * Time.deltaTime);
 		}
 		m_Axis.Update (nowValue);
 	}

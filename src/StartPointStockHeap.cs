@@ -38,8 +38,11 @@ public class StartPointStockHeap : MonoBehaviour
         Transform closeTransform = getCloseTransform(loadPositionList, CarParkGameRule.single.userLoader.transform, true);
         for (int index = 0; index < loadPositionList.Count; index++)
         {
-            // Zero scale is the hidden marker that getCloseTransform skips.
-            loadPositionList[index].localScale = Vector3.zero;
+            // Zero scale is the hidden marker that getCloseTransform skips; only the nearest is hidden.
+            if (loadPositionList[index] == closeTransform)
+            {
+                loadPositionList[index].localScale = Vector3.zero;
+            }
         }
     }
     public void LoadObject(NotificationCenter.Notification note)

@@ -36,9 +36,9 @@ public class TriggerTipNode : MissionNode {
 	}
 
 	void Update(){
-		if (DoOnce) {
-			DoOnce = false;
+		if (DoOnce && isActive) {
 			if (areaTrigger.hitCount > 0) {
+				DoOnce = false;
 				Invoke ("ShowTip", delayTime);
 			}
 		}

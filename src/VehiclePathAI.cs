@@ -131,6 +131,7 @@ public class VehiclePathAI : MonoBehaviour
                 pathSplines[0].FirstVisibleControlPoint.Position = myTransform.position;
             }
             RecaculatePath();
+            ReFreshPaths();
             RecaculatePathTotalLength();
         }
         else
@@ -282,6 +283,7 @@ public class VehiclePathAI : MonoBehaviour
         {
             defaultStepInterval = 0.01f;
         }
+        maxPercent = Mathf.Min(percent + maxPercent, 1f);
         if (percent >= 1 - defaultStepInterval)
         {
             percent = 1 - defaultStepInterval;
@@ -354,7 +356,7 @@ public class AiPointCondition
     public float actionMinSpeed = 1;
     public float speedDownDistacne = 1;
     public float stopMaxDistance = 1;
-    public string ToString()
+    public override string ToString()
     {
         string content = string.Empty;
         content += " -> " + brakeEnable;

@@ -61,7 +61,7 @@ public class VehiclePositionAiControl : MonoBehaviour
         brakeState = carTarget.brakeInput;
         carMinTurnDiameter = carTarget.minTurnRadiu * 2;
         radiuSteerAngle = carTarget.steerAngle;
-        radiuSteerAngleSin = Mathf.Sin(carTarget.steerAngle);
+        radiuSteerAngleSin = Mathf.Sin(carTarget.steerAngle * Mathf.Deg2Rad);
         carWheelbase = carTarget.wheelbase;
         if (inTestMode)
         {

@@ -603,7 +603,7 @@ namespace JointItems
             {
                 sequenceAction[index].BeginAction(SequenceActionFinish);
             }
-            if (sequenceActionSynchronization.Count > index)
+            if (sequenceActionSynchronization.Count > index && sequenceActionSynchronization[index] != null)
             {
                 sequenceActionSynchronization[index].BeginAction();
             }

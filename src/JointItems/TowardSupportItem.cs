@@ -13,7 +13,10 @@ namespace JointItems
             {
                 targetConnect = transform.parent.Find(name.Replace("Root", "Target"));
             }
-            print(gameObject.name + ":" + targetConnect.position);
+            if (targetConnect != null)
+            {
+                print(gameObject.name + ":" + targetConnect.position);
+            }
             base.Reset();
         }
         [ContextMenu("FreshItem")]

@@ -238,6 +238,7 @@ public class DiggerDumpAiTests : VehicleWorkTest
         Assert.InRange(driver.transform.position.z, 29.9f, 30);
         Assert.False(driver.inAction || driver.carTarget.targetCar.controlByOther);
         Assert.Equal(0, wheel.rotationAdjustSpeed);
+        Assert.True(driver.GetForDirectionInSplineByPercent(bend, 0.75f).x > 0.9f);
     }
 
     [Fact]
@@ -282,5 +283,8 @@ public class DiggerDumpAiTests : VehicleWorkTest
         Assert.False(stone.isActive || stone.stoneTrigger.activeSelf);
         Assert.Equal(1, rule.ingameMission.allStoneMissionNumber);
         Assert.True(rule.isGameOver);
+        Engine.SetAxis("Vertical", 0);
+        Engine.Step(5);
+        Assert.True(truck.speed == 0 && !tracks.particles[0].isPlaying);
     }
 }

@@ -196,10 +196,16 @@ public class DrivingCameraTests : GameTest
         VehicleController car = bus.gameObject.AddComponent<VehicleController>();
         VehicleController loader = new GameObject("Loader").AddComponent<RCCCarControllerV2>().gameObject.AddComponent<VehicleController>();
         car.isCanUse = loader.isCanUse = false;
-        new GameObject("Ride").AddComponent<RideTriger>().car = car.gameObject;
-        new GameObject("GoUp").AddComponent<GoUpTriger>().car = loader.gameObject;
+        RideTriger ride = new GameObject("Ride").AddComponent<RideTriger>();
+        GoUpTriger goUp = new GameObject("GoUp").AddComponent<GoUpTriger>();
+        ride.car = car.gameObject;
+        goUp.car = loader.gameObject;
         Engine.SetAxis("Vertical", 1);
 
+        Tap(KeyCode.V);
+        Collider driver = new GameObject("Driver").AddComponent<BoxCollider>();
+        ride.SendMessage("OnTriggerEnter", driver);
+        goUp.SendMessage("OnTriggerEnter", driver);
         Tap(KeyCode.V);
         Assert.Equal(2, Engine.Logs.FindAll(l => l == "Log: MasterAudio: play Ride").Count);
         Assert.False(car.isCanUse);
@@ -331,7 +337,7 @@ public class DrivingCameraTests : GameTest
         Near(new Vector3(0, -1, 0), axis.transform.up);
         Near(new Vector3(-2, 0, 0), look.transform.position);
         Near(new Vector3(2, 0, 6).normalized, look.transform.forward);
-        Near(new Vector3(1, 1, 3), look.transform.localScale);
+        Near(new Vector3(1, 1, 3.1623f), look.transform.localScale);
         Near(new Vector3(0, 0, 3), track.transform.position);
         Near(new Vector3(0, 20, 0), track.transform.eulerAngles);
         Assert.Null(child.transform.parent);

@@ -161,6 +161,7 @@ public class LevelPlayTests : GameTest
             place.transform.position = new Vector3(5, 0, 5);
             place.transform.eulerAngles = new Vector3(0, 90, 0);
         });
+        Engine.Frame();
         Enter(triggerTip.areaTrigger, cube);
         Engine.Frame();
         Near(new Vector3(5, 0, 5), truck.transform.position);

@@ -181,6 +181,10 @@ public class LoaderSnowTests : VehicleWorkTest
         Post("LoadObject");
         StepUntil(() => heard.Count == 4);
         Assert.True(joint.tempOres.activeSelf);
+        heap.loadPositionList.Add(Child("Near", loader, Vector3.zero).transform);
+        heap.loadPositionList.Add(Child("Far", null, V(0, 0, 100)).transform);
+        Post("CheckLoadPosition");
+        Assert.Same(heap.loadPositionList[1], heap.getCloseTransform(heap.loadPositionList, loader.transform, true));
     }
 
     [Fact]
@@ -324,6 +328,11 @@ public class LoaderSnowTests : VehicleWorkTest
         Engine.Step(1);
         Assert.Equal(marks, track.marks.Count);
         Assert.Equal(1, pile.transform.childCount);
+        hydraulic.hydraulicType = HydraulicType.Word3D;
+        hydraulic.actionDirection = -1;
+        hydraulic.itemSupportRotationTargetCurrentValue[0] = 1;
+        hydraulic.Init();
+        Near(Vector3.zero, hydraulic.transform.localEulerAngles);
     }
 
     [Fact]
@@ -373,6 +382,7 @@ public class LoaderSnowTests : VehicleWorkTest
         Assert.True(arm.GetPercentValue() == 100 && slide.GetPercentValue() == 0 && finished == 1);
         arm.SetPercentValue(0);
         slide.SetPercentValue(100);
+        sequence.sequenceActionSynchronization.RemoveAt(1);
         sequence.ReverseSequence();
         sequence.BeginSequenceAction();
         Engine.Step(0.3f);
@@ -390,5 +400,8 @@ public class LoaderSnowTests : VehicleWorkTest
         Assert.InRange(arm.GetPercentValue(), 20, 70);
         Engine.Step(0.5f);
         Assert.Equal(75, arm.GetPercentValue());
+        TowardSupportItem support = new GameObject("Support").AddComponent<TowardSupportItem>();
+        support.Reset();
+        Assert.Same(support.transform, support.itemRoot);
     }
 }
