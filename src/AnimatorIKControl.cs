@@ -55,6 +55,10 @@ public class AnimatorIKControl : MonoBehaviour
         // Only the goal targets are toggled; hint targets keep their renderers.
         for(int index = 0; index < iKConfigures.Count; index++)
         {
+            if (iKConfigures[index].targetTransform == null)
+            {
+                continue;
+            }
             MeshRenderer childMeshRenderer = iKConfigures[index].targetTransform.GetComponent<MeshRenderer>();
             if (childMeshRenderer != null)
             {

@@ -121,7 +121,11 @@ public class LevelCreater_H : MonoBehaviour
 
         if (loaderStartPoint == null)
         {
-            loaderStartPoint = this.transform.FindChild("loaderStartPoint").gameObject;
+            Transform loaderStartPointTarget = this.transform.FindChild("loaderStartPoint");
+            if (loaderStartPointTarget != null)
+            {
+                loaderStartPoint = loaderStartPointTarget.gameObject;
+            }
         }
 
 

@@ -14,10 +14,9 @@ public class MA_EnemyOne : MonoBehaviour
 				useGUILayout = false;
 				trans = transform;
 			//生成随机速度
-				speed = Random.Range (-3, -8) * Time.deltaTime;
-			// Int Range excludes 3, so drift is -3 to 2, scaled once here and then added every
-			// frame.
-			horizSpeed = Random.Range (-3, 3) * Time.deltaTime;
+				speed = Random.Range (-3, -8);
+			// Int Range excludes 3, so drift is -3 to 2 per second, scaled by each frame's time step.
+			horizSpeed = Random.Range (-3, 3);
 		}
 	
 		void OnCollisionEnter (Collision collision)
@@ -30,8 +29,8 @@ public class MA_EnemyOne : MonoBehaviour
 		{
 				Vector3 position = trans.position;
 			//叠加敌人沿水平的速度和垂直的速度
-				position.x += horizSpeed;
-				position.y += speed;
+				position.x += horizSpeed * Time.deltaTime;
+				position.y += speed * Time.deltaTime;
 				trans.position = position;
 
 		//使敌人沿y轴旋转

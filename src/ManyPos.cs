@@ -37,14 +37,19 @@ public class ManyPos : MonoBehaviour
 			startParkPos = StartFinalPointLoad.transform.localPosition;
 			startParkRotation = StartFinalPointLoad.transform.localEulerAngles;
 		}
-		endParkPos = GameObject.Find ("EndFinalPointLoad").transform.localPosition;
-		endParkRotation = GameObject.Find ("EndFinalPointLoad").transform.localEulerAngles;
+		EndFinalPointLoad = GameObject.Find ("EndFinalPointLoad");
+		if (EndFinalPointLoad != null) {
+			endParkPos = EndFinalPointLoad.transform.localPosition;
+			endParkRotation = EndFinalPointLoad.transform.localEulerAngles;
+		}
 		transmission = GameObject.FindObjectOfType<TransmissionControl> ();
 		if (transmission != null) {
 			transmissionPos = transmission.transform.localPosition;
 			transmissionRotation = transmission.transform.localEulerAngles;
 		}
-		carstarPositionObject = GameObject.Find ("CarPositionCube");
+		// Load hides the cube (and the heap when it has no place); Find skips hidden objects, so the
+		// ones found before are kept.
+		carstarPositionObject = GameObject.Find ("CarPositionCube") ?? carstarPositionObject;
 		carPos = carstarPositionObject.transform.position;
 		RaycastHit hit;
 		if (Physics.Linecast (carPos + Vector3.up * carHeight, carPos - Vector3.up * carHeight, out hit)) {
@@ -53,7 +58,7 @@ public class ManyPos : MonoBehaviour
 			}
 		}
 		carRotation = carstarPositionObject.transform.eulerAngles;
-		startPointStockHeap = GameObject.FindObjectOfType<StartPointStockHeap> ();
+		startPointStockHeap = GameObject.FindObjectOfType<StartPointStockHeap> () ?? startPointStockHeap;
 		startPointStockHeapPos = startPointStockHeap.transform.position;
 		startPointStockHeapRotation = startPointStockHeap.transform.rotation.eulerAngles;
 	}
@@ -61,7 +66,7 @@ public class ManyPos : MonoBehaviour
 	[ContextMenu("LoadPositionsInfo")]
 	public void Load()
 	{
-		carstarPositionObject = GameObject.Find ("CarPositionCube");
+		carstarPositionObject = GameObject.Find ("CarPositionCube") ?? carstarPositionObject;
 		carstarPositionObject.SetActive (false);
 		carstarPositionObject.transform.position = carPos;
 		carstarPositionObject.transform.eulerAngles = carRotation;
@@ -87,7 +92,7 @@ public class ManyPos : MonoBehaviour
 			transmission.transform.localPosition = transmissionPos;
 			transmission.transform.localEulerAngles = transmissionRotation;
 		}
-		startPointStockHeap = GameObject.FindObjectOfType<StartPointStockHeap> ();
+		startPointStockHeap = GameObject.FindObjectOfType<StartPointStockHeap> () ?? startPointStockHeap;
 		if (startPointStockHeapPos == Vector3.zero) {
 			startPointStockHeap.gameObject.SetActive (false);
 		} else {

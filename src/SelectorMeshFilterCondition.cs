@@ -102,7 +102,7 @@ public class SelectorMeshFilterCondition : SelectorCondition
         for (int i = 0; i < targetSelector.results.Count; i++) {
             MeshFilter targetObject = targetSelector.results [i] as MeshFilter;
 
-            if (targetObject.sharedMesh.name.Contains (exceptWord)) {
+            if (targetObject.sharedMesh != null && targetObject.sharedMesh.name.Contains (exceptWord)) {
                 targetSelector.results.RemoveAt (i);
                 i--;
             }
@@ -120,7 +120,7 @@ public class SelectorMeshFilterCondition : SelectorCondition
 
             for (int j = 0; j < expectWords.Count; j++) {
 
-                if (targetObject.sharedMesh.name.Contains (expectWords [j])) {
+                if (targetObject.sharedMesh != null && targetObject.sharedMesh.name.Contains (expectWords [j])) {
                     isCandidator = false;
                     break;
                 }

@@ -109,6 +109,6 @@ public class SelectorTagAndLayerCondition : SelectorCondition
     public bool IsInLayerMask (GameObject obj, LayerMask layerMask)
     {
         int objLayerMask = (1 << obj.layer);
-        return ((layerMask.value & objLayerMask) > 0);
+        return ((layerMask.value & objLayerMask) != 0);
     }
 }

@@ -52,6 +52,7 @@ namespace MobileScreenshot
 		{
 		    if (!initFlag)
 		    {
+                initFlag = true;
                 scrollViewCanvas.gameObject.SetActive(false);
                 screenshotAutoShow.gameObject.SetActive(false);
                 screenshotTargetSize = TextureUtility.GetFitScreenshotSize(screenshotTargetSize);
@@ -90,6 +91,7 @@ namespace MobileScreenshot
                 {
                     if (!screenshotFilePathList.Contains(dataList[i].path))
                     {
+                        dataList[i].Dispose();
                         dataList.RemoveAt(i);
                         i--;
                     }
@@ -391,7 +393,7 @@ namespace MobileScreenshot
         public static Vector2 GetFitScreenSize(Vector2 initSize)
         {
             Vector2 fixedSize = new Vector2(Screen.width, Screen.height);
-            if (Screen.width > fixedSize.x)
+            if (Screen.width > initSize.x)
             {
                 fixedSize /= (Screen.width / initSize.x);
             }
@@ -417,6 +419,10 @@ namespace MobileScreenshot
 	        }
 	        if (scrollViewCanvas.gameObject.activeSelf)
 	        {
+	            for (int i = 0; i < dataList.Count; i++)
+	            {
+	                dataList[i].Dispose();
+	            }
 	            dataList.Clear();
 	            scrollViewCanvas.Load(dataList, -1);
 	        }

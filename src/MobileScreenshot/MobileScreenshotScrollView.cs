@@ -243,7 +243,7 @@ namespace MobileScreenshot
             }
             if (preLoadDataLimit != -1)
             {
-                if (preLoadDataLimit > preLoadCountInSidee * 2 + 1)
+                if (preLoadDataLimit >= preLoadCountInSidee * 2 + 1)
                 {
                     if (dataList.Count > preLoadDataLimit)
                     {
@@ -393,6 +393,7 @@ namespace MobileScreenshot
         {
             bool inRange = false;
             int preLoadDataCount = (preLoadDataLimit - 1) / 2;
+            showedIndex = RepeatIndex(showedIndex, dataList.Count);
             if (index == showedIndex)
             {
                 inRange = true;

@@ -34,7 +34,7 @@ namespace PrefabEvolution
             }
             set
             {
-                if (value == this.expanded)
+                if (value == this.Expanded)
                 {
                     return;
                 }

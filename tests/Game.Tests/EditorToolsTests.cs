@@ -225,6 +225,7 @@ public class EditorToolsTests : GameTest
         Animator animator = ik.animator = ik.GetComponent<Animator>();
         Transform wheel = new GameObject("Wheel", typeof(MeshRenderer)).transform;
         wheel.position = new Vector3(1, 2, 3);
+        ik.iKConfigures.Add(new IKConfigure());
         ik.iKConfigures.Add(new IKConfigure { ikActive = true, targetIk = AvatarIKGoal.LeftHand, targetTransform = wheel, weight = 0.5f });
         ik.iKConfigures.Add(new IKConfigure { targetIk = AvatarIKGoal.RightFoot, targetTransform = wheel });
         ik.iKHintConfigures.Add(new IKHintConfigure { ikActive = true, targetIkHint = AvatarIKHint.LeftElbow, targetTransform = wheel });
@@ -301,6 +302,9 @@ public class EditorToolsTests : GameTest
         Assert.Equal(0, level.childCount);
         creater.InstantiateLevel();
         for (int i = 0; i < 6; i++) Near(saved[i], Poses(level)[i]);
+        creater.ClearAll();
+        creater.SavePointPosition();
+        Assert.Equal(Vector3.zero, creater.loaderStartPointInfo.position);
     }
 
     [Fact]
@@ -325,6 +329,12 @@ public class EditorToolsTests : GameTest
             Near(new Vector3(0, 10 * i, 0), points[i].eulerAngles);
         }
         Assert.False(points[4].gameObject.activeSelf);
+        many.endParkPos = many.startPointStockHeapPos = Vector3.zero;
+        many.Load();
+        Assert.False(points[1].gameObject.activeSelf || points[3].gameObject.activeSelf);
+        many.Save();
+        many.Load();
+        Assert.Equal(Vector3.zero, many.endParkPos);
     }
 
     [Fact]
@@ -355,6 +365,12 @@ public class EditorToolsTests : GameTest
         MA_EnemyOne[] enemies = Object.FindObjectsOfType<MA_EnemyOne>();
         Assert.True(enemies.Length > 0 && enemies.All(e => e.name == "Enemy(Clone)"));
         Near(new Vector2(0.3f, -0.4f), belt.mainTextureOffset);
+        Transform first = enemies[0].transform;
+        float y = first.position.y;
+        Engine.Step(0.01f);
+        float fall = y - first.position.y;
+        Engine.Step(0.02f);
+        Assert.Equal(2 * fall, y - fall - first.position.y, 4);
 
         MA_Laser laser = new GameObject("Laser", typeof(BoxCollider)).AddComponent<MA_Laser>();
         laser.SendMessage("OnCollisionEnter", new Collision(enemies[0].GetComponent<BoxCollider>()));
