@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 
 public class FuelAndFreeModeTests : GameTest
 {
-    /// <summary>A time stamp on the day of fuel's scale (day of year × 86400 + seconds of the day), seconds from now.</summary>
+    /// <summary>A time stamp on the 24-hour fuel purchase's scale (day of year × 86400 + seconds of the day), seconds from now.</summary>
     static string Stamp(double seconds)
     {
         DateTime now = DateTime.Now;
