@@ -84,19 +84,19 @@ public class DumpTruckArea : MonoBehaviour
     /// </summary>
     public bool isLoaderShovelAllNoInRange(LoaderArea shovelArea)
     {
-        bool isAllInRange = true;
+        bool isAllNoInRange = true;
         for (int i = 0; i < shovelArea.loaderLimitPoints.Count; i++)
         {
             if (isPointInRange(shovelArea.loaderLimitPoints[i]))
             {
-                isAllInRange = false;
+                isAllNoInRange = false;
             }
             else
             {
 
             }
         }
-        return isAllInRange;
+        return isAllNoInRange;
     }
 
 
