@@ -22,16 +22,16 @@ public class RandomPartyBus : MonoBehaviour
 
     public void FreashPartyBusSurface()
     {
-        int a = CarParkGameRule.single.truckNum;
-        int b = Random.Range(1, 5);
-        int c = Random.Range(1, 5);
+        int truckNum = CarParkGameRule.single.truckNum;
+        int bodyIndex = Random.Range(1, 5);
+        int wheelIndex = Random.Range(1, 5);
 
-        Texture _tex2d = (Texture)Resources.Load("CarTex/truck_0" + a + "_0" + b);
+        Texture _tex2d = (Texture)Resources.Load("CarTex/truck_0" + truckNum + "_0" + bodyIndex);
 
         body.SetTexture("_MainTex", _tex2d);
 
 
-        _tex2d = (Texture)Resources.Load("CarTex/truck_wheel0" + c);
+        _tex2d = (Texture)Resources.Load("CarTex/truck_wheel0" + wheelIndex);
 
         wheel.SetTexture("_MainTex", _tex2d);
 
