@@ -84,7 +84,7 @@ public class TransmissionControl : MonoBehaviour
 			if (needGoods) {
 				if (objectIndex < goodsCount) {
 					needGoods = false;
-					movingGameObject = GameObject.Instantiate (GameObject.Find("GoodTriger").GetComponent<GoodTriger>().goods[Random.Range(0,7)].gameObject) as GameObject;
+					movingGameObject = GameObject.Instantiate (GameObject.Find("GoodTriger").GetComponent<GoodTriger>().goods[Random.Range(0,7)].gameObject);
 					if (transform.FindChild ("StartPoint")) {
 						movingGameObject.transform.forward = transform.FindChild ("StartPoint").forward;
 						movingGameObject.transform.position = transform.FindChild ("StartPoint").position;
