@@ -142,7 +142,7 @@ public class GoodTriger : MonoBehaviour
     {
         if (fill)
         {
-            fill.SetColor("_Color", new Color(1, 1, 1, 1));
+            fill.SetColor("_Color", Color.white);
         }
     }
     [ContextMenu("CheckGoodCount")]

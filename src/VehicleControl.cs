@@ -37,7 +37,7 @@ public class VehicleControl : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		GetComponent<Rigidbody>().centerOfMass = new Vector3(0f,0f,0f);
+		GetComponent<Rigidbody>().centerOfMass = Vector3.zero;
 		//踩动加速器
 		if (isAcceleratorDown) {
 			for (int i = 0; i < capstanWheels.Length; i++) {
