@@ -593,7 +593,7 @@ namespace JointItems
             int count = targetEvent.GetPersistentEventCount();
             for (int i = 0; i < count; i++)
             {
-                UnityEngine.Object method = targetEvent.GetPersistentTarget(i);
+                UnityEngine.Object target = targetEvent.GetPersistentTarget(i);
             }
         }
 
