@@ -30,7 +30,7 @@ public class ItemSkin : MonoBehaviour {
             Destroy(gameObject);
             return;
         }
-        GameObject skinItem = (GameObject)Instantiate(
+        GameObject skinItem = Instantiate(
             loadSkinItem.skinList[index].GetNewItem(),
             this.transform.position,
             this.transform.rotation

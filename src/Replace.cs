@@ -7,7 +7,7 @@ public class Replace : MonoBehaviour
 	// Use this for initialization
 	void Awake ()
     {
-       GameObject a =  (GameObject)Instantiate(replaceObj, transform.position, transform.rotation);
+       GameObject a =  Instantiate(replaceObj, transform.position, transform.rotation);
         a.transform.parent = transform.parent;
         Destroy(gameObject);
 	}

@@ -64,15 +64,15 @@ public class RoadMapCreator : MonoBehaviour {
 			for (int j = 0; j < maps.Length; j++) 
 			{
 				if (mapsName [i] == maps [j].name) {
-					temp = Instantiate (maps [j], mapsPosition [i], Quaternion.Euler(mapsAnlge[i])) as GameObject;
+					temp = Instantiate (maps [j], mapsPosition [i], Quaternion.Euler(mapsAnlge[i]));
 					temp.transform.parent = this.transform;
 				}
 			}
 		}
 
-		temp = Instantiate (startMap, startMapPosition, Quaternion.Euler(startMapAngle)) as GameObject;
+		temp = Instantiate (startMap, startMapPosition, Quaternion.Euler(startMapAngle));
 		temp.transform.parent = this.transform;
-		temp = Instantiate (endMap, endMapPosition, Quaternion.Euler(endMapAngle)) as GameObject;
+		temp = Instantiate (endMap, endMapPosition, Quaternion.Euler(endMapAngle));
 		temp.transform.parent = this.transform;
 	}
 
@@ -110,7 +110,7 @@ public class RoadMapCreator : MonoBehaviour {
 		Map map;
 
 		//start
-		map = (Instantiate (startMap, new Vector3 (0, 0, 0), Quaternion.Euler (0f, 0f, 0f)) as GameObject).GetComponent<Map> ();
+		map = Instantiate (startMap, new Vector3 (0, 0, 0), Quaternion.Euler (0f, 0f, 0f)).GetComponent<Map> ();
 		loadmap.Insert (0, map);
 		map.transform.parent = this.transform;
 
@@ -119,7 +119,7 @@ public class RoadMapCreator : MonoBehaviour {
 
 		nowVec += loadmap [loadmap.Count - 1].outMapVec;
 		//end
-		map = (Instantiate (endMap, new Vector3 (nowVec.x * 130 , 0, nowVec.y * 130), Quaternion.Euler (0f, 0f, 0f)) as GameObject).GetComponent<Map> ();
+		map = Instantiate (endMap, new Vector3 (nowVec.x * 130 , 0, nowVec.y * 130), Quaternion.Euler (0f, 0f, 0f)).GetComponent<Map> ();
 		if (loadmap [loadmap.Count - 1].outMapVec.x == 1) {
 			map.transform.localEulerAngles = new Vector3 (0f,270f,0f);
 		}
@@ -206,7 +206,7 @@ public class RoadMapCreator : MonoBehaviour {
 			vec = loadmap [loadmap.Count - 1].outMapVec;
         }
 		nowVec += vec;
-        Map newMap = (Instantiate(maps[index], new Vector3(nowVec.x * 130, 0, nowVec.y * 130), Quaternion.Euler(0f, 0f, 0f)) as GameObject).GetComponent<Map>();
+        Map newMap = Instantiate(maps[index], new Vector3(nowVec.x * 130, 0, nowVec.y * 130), Quaternion.Euler(0f, 0f, 0f)).GetComponent<Map>();
 		newMap.name = maps [index].name;
 		newMap.ChooseRotateRandom (vec);
 		newMap.transform.parent = this.transform;

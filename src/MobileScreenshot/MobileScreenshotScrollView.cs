@@ -280,7 +280,7 @@ namespace MobileScreenshot
 
                 for (int i = 0; i <= preLoadCountInSidee * 2; i++)
                 {
-                    MobileScreenshotElement instElement = (MobileScreenshotElement)Instantiate(elementPrefab, elementPrefab.transform.position, elementPrefab.transform.rotation);
+                    MobileScreenshotElement instElement = Instantiate(elementPrefab, elementPrefab.transform.position, elementPrefab.transform.rotation);
                     instElement.gameObject.SetActive(true);
                     instElement.transform.parent = elementPrefab.transform.parent;
                     instElement.transform.localPosition = Vector3.right * i * pageDistance;
