@@ -124,44 +124,44 @@ public class AnimatorIKControl : MonoBehaviour
     /// <summary>
     /// Sets the same weight on every goal; the value isn't clamped here.
     /// </summary>
-    public void SetIkControlWeight(float targetHeigh)
+    public void SetIkControlWeight(float targetWeight)
     {
         for(int index = 0; index < iKConfigures.Count; index++)
         {
-            iKConfigures[index].weight = targetHeigh;
+            iKConfigures[index].weight = targetWeight;
         }
     }
     /// <summary>
     /// Every entry with this goal is updated, including any duplicates.
     /// </summary>
-    public void SetTargetIkControlWeight(AvatarIKGoal targetIk, float targetHeigh)
+    public void SetTargetIkControlWeight(AvatarIKGoal targetIk, float targetWeight)
     {
         for (int index = 0; index < iKConfigures.Count; index++)
         {
             if (iKConfigures[index].targetIk == targetIk)
             {
-                iKConfigures[index].weight = targetHeigh;
+                iKConfigures[index].weight = targetWeight;
             }
         }
     }
 
-    public void SetIkHintControlWeight(float targetHeigh)
+    public void SetIkHintControlWeight(float targetWeight)
     {
         for (int index = 0; index < iKHintConfigures.Count; index++)
         {
-            iKHintConfigures[index].weight = targetHeigh;
+            iKHintConfigures[index].weight = targetWeight;
         }
     }
     /// <summary>
     /// As above for hints: every entry with this hint is updated.
     /// </summary>
-    public void SetTargetIkHintControlWeight(AvatarIKHint targetIkHint, float targetHeigh)
+    public void SetTargetIkHintControlWeight(AvatarIKHint targetIkHint, float targetWeight)
     {
         for (int index = 0; index < iKHintConfigures.Count; index++)
         {
             if (iKHintConfigures[index].targetIkHint == targetIkHint)
             {
-                iKHintConfigures[index].weight = targetHeigh;
+                iKHintConfigures[index].weight = targetWeight;
             }
         }
     }
