@@ -84,13 +84,13 @@ public class MaterialReplace : MonoBehaviour
         for (int index = 0; index < target.childCount; index++)
         {
             Transform childTransform = target.GetChild(index);
-            Light childRenderer = childTransform.gameObject.GetComponent<Light>();
-            if (childRenderer != null)
+            Light childLight = childTransform.gameObject.GetComponent<Light>();
+            if (childLight != null)
             {
-                if (childRenderer.type == LightType.Point)
+                if (childLight.type == LightType.Point)
                 {
                     if (target.name.Contains(parentKeyStr) || string.IsNullOrEmpty(parentKeyStr))
-                        resultList.Add(childRenderer);
+                        resultList.Add(childLight);
                 }
             }
             else
