@@ -26,8 +26,7 @@ public class AnimatorStatePreview : MonoBehaviour
 
     public static List<T> GetSelectedTypeObject<T>() where T : UnityEngine.Object
     {
-        List<T> result = new List<T>();
-        return result;
+        return new List<T>();
     }
 
     /// <summary>

@@ -37,8 +37,7 @@ public class GameObjectSelector : MonoBehaviour
 
     public static List<T> GetSelectedTypeObject<T>() where T : Object
     {
-        List<T> targetObject = new List<T>();
-        return targetObject;
+        return new List<T>();
     }
 
     static string GetFileName(string source)
