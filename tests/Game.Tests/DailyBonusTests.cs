@@ -76,7 +76,7 @@ public class DailyBonusTests : GameTest
         return taken;
     }
 
-    // ---- J11: daily bonus ----
+    // ---- daily bonus ----
 
     [Fact]
     public void TheFirstDayClaimPaysTheDayAfterItsAnimationOnceAndOffersTheAd()

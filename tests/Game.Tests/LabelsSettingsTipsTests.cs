@@ -26,7 +26,7 @@ public class LabelsSettingsTipsTests : GameTest
         return label;
     }
 
-    // ---- J3: coin labels and counting numbers ----
+    // ---- coin labels and counting numbers ----
 
     [Fact]
     public void CoinLabelsShowTheMoneyAndCountToANewBalance()
@@ -243,7 +243,7 @@ public class LabelsSettingsTipsTests : GameTest
         Assert.False(reward.gameObject.activeSelf);
     }
 
-    // ---- J4: settings ----
+    // ---- settings ----
 
     [Fact]
     public void SettingsSwitchSoundAndMusicAndKeepTheScreenAwakeWhileFocused()
@@ -354,7 +354,7 @@ public class LabelsSettingsTipsTests : GameTest
         Assert.Equal("010", Active(next.controlTypes));
     }
 
-    // ---- J5: tips ----
+    // ---- tips ----
 
     [Fact]
     public void ATipPausesTheGameUntilAClickAfterItsReadTime()
