@@ -39,16 +39,16 @@ public class RewardMoneyScript : MonoBehaviour
     public void LevelRewardMultiply()
     {
         //整个小关会得到的奖励
-        int cashEarned = CarParkGameRule.single.uiCtrl.nowGameGetMoney * (int)1;
-        int cashEarned2 = CarParkGameRule.single.uiCtrl.nowGameGetMoney2 * (int)1;
+        int cashEarned = CarParkGameRule.single.uiCtrl.nowGameGetMoney * 1;
+        int cashEarned2 = CarParkGameRule.single.uiCtrl.nowGameGetMoney2 * 1;
 
         // Both labels must hold plain integers because GetNume parses their text.
-        int OW1 = Oextrat.GetNume() + cashEarned;
-        Oextrat.ChangeNum(OW1);
-        Debug.Log("额外奖励1：" + OW1);
-        int OW2 = Totaltext.GetNume() + cashEarned;
-        Totaltext.ChangeNum(OW2);
-        Debug.Log("额外奖励2：" + OW2);
+        int newExtra = Oextrat.GetNume() + cashEarned;
+        Oextrat.ChangeNum(newExtra);
+        Debug.Log("额外奖励1：" + newExtra);
+        int newTotal = Totaltext.GetNume() + cashEarned;
+        Totaltext.ChangeNum(newTotal);
+        Debug.Log("额外奖励2：" + newTotal);
         RewardMoney(cashEarned);
         // Scale zero hides this object once the money is paid.
         gameObject.transform.localScale = Vector3.zero;
