@@ -29,7 +29,7 @@ public class GetRewardAnim : MonoBehaviour {
     {
         if (targetText)
         {
-            _targetObj = Instantiate(targetText, targetText.position, targetText.rotation) as Transform;
+            _targetObj = Instantiate(targetText, targetText.position, targetText.rotation);
             _targetObj.gameObject.SetActive(true);
             _targetObj.parent = targetText.parent;
             _targetObj.localScale = Vector3.one;
@@ -81,9 +81,8 @@ public class GetRewardAnim : MonoBehaviour {
         }
         else 
         {
-            // The CanvasGroup is added so alpha can fade; the fade takes animTime*0.1, matching
-            // the default disappear share.
-            _targetObj.gameObject.AddComponent<CanvasGroup>().DOFade(0,animTime*0.1f)
+            // The CanvasGroup is added so alpha can fade.
+            _targetObj.gameObject.AddComponent<CanvasGroup>().DOFade(0,animTime*disappearTimepesent)
                 .SetUpdate(true).OnComplete(()=> 
                     {
                         GameObject.Destroy(_targetObj.gameObject);
