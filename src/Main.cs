@@ -51,9 +51,9 @@ public class Main : MonoBehaviour
         List<string> datakeys = Sington().GetKeysBySchema(name);
         for (int i = 0; i < datakeys.Count; i++)
         {
-            T dieauto_save;
-            GDEDataManager.DataDictionary.TryGetCustom(datakeys[i], out dieauto_save);
-            a.Add(dieauto_save);
+            T record;
+            GDEDataManager.DataDictionary.TryGetCustom(datakeys[i], out record);
+            a.Add(record);
 
         }
         return a;
