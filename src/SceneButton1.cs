@@ -32,11 +32,11 @@ public class SceneButton1 : SDKComponent
 
         if (WatchADsReward != null)
         {
-            WatchADsReward.finishWatchAdAction = SuccessFullyUpgradeCars;
+            WatchADsReward.finishWatchAdAction = SuccessUnlockScene;
             WatchADsReward.availableActionButton = OnClickWatchVideo;
         }
     }
-    void SuccessFullyUpgradeCars()
+    void SuccessUnlockScene()
     {
         data.isunlcok = true;
         Main.Sington().GetUserData().nowScene = data.Key;
