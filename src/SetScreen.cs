@@ -75,19 +75,19 @@ public class SetScreen : MonoBehaviour
             int canditateWidth =  designedWidth;
             int canditateHeight = designedHight;
          
-            float actualRatio = (float)canditateWidth / (float)canditateHeight;
-            float canditateRatio =(float)actualWidth/ (float)actualHeight;
+            float designedRatio = (float)canditateWidth / (float)canditateHeight;
+            float screenRatio =(float)actualWidth/ (float)actualHeight;
           
             // Resize
-            if (actualRatio < canditateRatio)
+            if (designedRatio < screenRatio)
             {
 
-                canditateWidth = Mathf.FloorToInt(canditateHeight * (canditateRatio));
+                canditateWidth = Mathf.FloorToInt(canditateHeight * (screenRatio));
             }
-            else if (actualRatio > canditateRatio)
+            else if (designedRatio > screenRatio)
             {
                 // Scale
-                canditateHeight = Mathf.FloorToInt(canditateWidth / (canditateRatio));
+                canditateHeight = Mathf.FloorToInt(canditateWidth / (screenRatio));
             }
             
             // Upscale
