@@ -30,7 +30,7 @@ public class TextChangeAnimation : MonoBehaviour {
     bool isEnd;
     float nowTime;
 
-    private float GetTargetNum()
+    private float GetChangeSpan()
     {
         // Signed span of the count: from 500 to 200 it is -300.
         return targetNum - startNum;
@@ -189,12 +189,12 @@ public class TextChangeAnimation : MonoBehaviour {
 
     void TimerChange()
     {   
-        float addNum = GetAddNum();
+        float progress = GetAddNum();
         // Timer mode: from 100 to 400 over 1 s, at 0.5 s it shows 100 + (int)(300×0.5) = 250.
-        currentNum = startNum + (int)(GetTargetNum() * addNum);
+        currentNum = startNum + (int)(GetChangeSpan() * progress);
 
         // A fraction of 1 or more snaps to the target and ends the count.
-        if (addNum >= 1)
+        if (progress >= 1)
         {
             currentNum = targetNum;
             isEnd = true;
