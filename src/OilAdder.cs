@@ -44,10 +44,10 @@ public class OilAdder : SDKComponent
     {
         if (sington == null)
         {
-            GameObject sington = new GameObject();
-            sington.name = "OilAdderSington";
-            GameObject.DontDestroyOnLoad(sington);
-            OilAdder.sington = sington.AddComponent<OilAdder>();
+            GameObject obj = new GameObject();
+            obj.name = "OilAdderSington";
+            GameObject.DontDestroyOnLoad(obj);
+            OilAdder.sington = obj.AddComponent<OilAdder>();
         }
         return OilAdder.sington;
     }
